@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Xml;
 using UnityEngine.UI;
 using System.Text;
-using TorveRix;
+using IronGiant;
 
 public class Ability_ArtillaryStrike : MonoBehaviour 
 {

@@ -162,10 +162,10 @@ public class Ability_Chocolate : MonoBehaviour
 
 	public void ReduceCoolDownTime ()
 	{			
-		// Acts only in the LOCKED state, and moves the saved unlock time two hours earlier; with
+		// Acts only in the COOLING_DOWN state, and moves the saved unlock time two hours earlier; with
 		// unlock at 15:00 and now 13:30, the new time 13:00 has passed, so the ability becomes
 		// ready.
-		if (state == AbilityManager.ABILITY_STATE.LOCKED) {					
+		if (state == AbilityManager.ABILITY_STATE.COOLING_DOWN) {					
 			unlockTime = Convert.ToDateTime (PlayerPrefs.GetString ("UNLOCK_TIME_CHOCOLATE"));	
 			DateTime tempDateTime = unlockTime.Subtract (ts_2Hours);
 

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using TorveRix;
+using IronGiant;
 using System.Xml;
 
 public class Ability_GodMode : MonoBehaviour 

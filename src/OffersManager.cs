@@ -11,7 +11,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using TorveRix;
+using IronGiant;
 using System;
 
 public class OffersManager : MonoBehaviour {

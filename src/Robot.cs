@@ -9,8 +9,8 @@ public class Robot : MonoBehaviour {
 	Animator animator;
 
 	private string currentHeath_String;
-	private TorveRix.BigInteger currentKillReward_BigInteger;
-	private TorveRix.BigInteger currentHeath_BigInteger,originalHealth_BigInteger;
+	private IronGiant.BigInteger currentKillReward_BigInteger;
+	private IronGiant.BigInteger currentHeath_BigInteger,originalHealth_BigInteger;
 	private BigNumbers.BigNumber originalHealth_BigNumber;
 
 	public RobotsManager.ROBOT_ID id;
@@ -40,7 +40,7 @@ public class Robot : MonoBehaviour {
 		attachedRobot = myTransorm.GetChild(0).gameObject;
 	}
 	
-	public string SubtractFromHealth(TorveRix.BigInteger subtractHealth) { 
+	public string SubtractFromHealth(IronGiant.BigInteger subtractHealth) { 
 		if (currentHeath_BigInteger > 0) {
 			currentHeath_BigInteger = currentHeath_BigInteger - subtractHealth;
 			if(currentHeath_BigInteger < 0)
@@ -240,14 +240,14 @@ public class Robot : MonoBehaviour {
 
 	}
 
-	public TorveRix.BigInteger GetKillReward() {
+	public IronGiant.BigInteger GetKillReward() {
 		return currentKillReward_BigInteger;
 	}
-	public void SetKillReward(TorveRix.BigInteger reward) {
+	public void SetKillReward(IronGiant.BigInteger reward) {
 		currentKillReward_BigInteger = reward;
 	}
 
-	public void SetHealth(TorveRix.BigInteger health) {
+	public void SetHealth(IronGiant.BigInteger health) {
 		currentHeath_BigInteger = health;
 		currentHeath_String = GeneralManager.instance.ConvertBigIntegerToString(currentHeath_BigInteger);
 	
@@ -264,11 +264,11 @@ public class Robot : MonoBehaviour {
 		return originalHealth_BigNumber;
 	}
 
-	public TorveRix.BigInteger GetOriginalHealth() {
+	public IronGiant.BigInteger GetOriginalHealth() {
 		return originalHealth_BigInteger;
 	}
 	
-	public TorveRix.BigInteger GetHealth_BigInteger() {
+	public IronGiant.BigInteger GetHealth_BigInteger() {
 		return currentHeath_BigInteger;
 	}
 	

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using TorveRix;
+using IronGiant;
 using System.Text;
 using UnityEngine.UI;
 using System.Xml;
