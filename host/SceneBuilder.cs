@@ -79,6 +79,13 @@ public static class SceneBuilder
 		holders[typeof(InGamePanel)].gameObject.SetActive(false);
 		foreach (Component c in holders.Values.ToList())
 			Fill(c);
+		Items(holders[typeof(GenericNotification)].transform, 3, typeof(NotificationAnim));
+		foreach (Type t in new[] { typeof(IngameCoinAnimationMainParent), typeof(AchievementsCoinAnimationMainParent) })
+			foreach (GameObject burst in Items(holders[t].transform, 2, typeof(AnimationCoinsParent)))
+				foreach (GameObject coin in Items(burst.transform, 8, typeof(AnimationCoin)))
+					coin.AddComponent<Image>();
+		var menu = (MenuController)holders[typeof(MenuController)];
+		menu.inputField.textComponent = menu.enteredName;
 		return main;
 	}
 
@@ -118,7 +125,12 @@ public static class SceneBuilder
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 		{
 			Transform home = Home(c, f.Name);
-			if (f.DeclaringType.Assembly != game || Special(c, f) || f.GetCustomAttribute<HideInInspector>() != null)
+			if (f.DeclaringType.Assembly != game || Special(c, f))
+				continue;
+			// Unity's serializer gives a public field of a serializable class an instance.
+			if (f.GetValue(c) == null && f.FieldType.IsSerializable && f.FieldType.Assembly == game && f.FieldType.IsClass)
+				f.SetValue(c, Activator.CreateInstance(f.FieldType));
+			if (f.GetCustomAttribute<HideInInspector>() != null)
 				continue;
 			if (f.GetValue(c) != null)
 				continue;
@@ -268,16 +280,25 @@ public static class SceneBuilder
 		return go;
 	}
 
+	/// <summary>Inactive pooled children, each carrying the given component.</summary>
+	static List<GameObject> Items(Transform parent, int count, Type t)
+	{
+		var items = new List<GameObject>();
+		for (int i = 0; i < count; i++)
+		{
+			GameObject item = Child(t.Name + i, parent);
+			item.SetActive(false);
+			Fill(item.AddComponent(t));
+			items.Add(item);
+		}
+		return items;
+	}
+
 	/// <summary>A parent of inactive pooled children, each carrying the given component.</summary>
 	static GameObject Pool(string name, Transform parent, int count, Type t)
 	{
 		GameObject pool = Child(name, parent);
-		for (int i = 0; i < count; i++)
-		{
-			GameObject item = Child(t.Name + i, pool.transform);
-			item.SetActive(false);
-			Fill(item.AddComponent(t));
-		}
+		Items(pool.transform, count, t);
 		return pool;
 	}
 

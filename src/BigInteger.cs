@@ -2,10 +2,16 @@ using System.Globalization;
 
 namespace IronGiant
 {
-	// Whole number of any size, kept by System.Numerics.BigInteger. A class, so fields may hold null.
+	// Whole number of any size, kept by System.Numerics.BigInteger. A class, so fields may hold null;
+	// serializable, so Unity gives a serialized field of this type a zero value.
+	[System.Serializable]
 	public class BigInteger
 	{
 		System.Numerics.BigInteger value;
+
+		public BigInteger ()
+		{
+		}
 
 		BigInteger (System.Numerics.BigInteger number)
 		{

@@ -36,6 +36,9 @@ namespace UnityEngine.UI
 		string value = "";
 		int limit;
 
+		// The Text that shows what is typed.
+		public Text textComponent;
+
 		// Setting text keeps at most characterLimit characters when the limit is above 0.
 		public string text
 		{
@@ -45,7 +48,11 @@ namespace UnityEngine.UI
 
 		public int characterLimit { get { return limit; } set { limit = value; Trim(); } }
 
-		void Trim() { if (limit > 0 && value.Length > limit) value = value.Substring(0, limit); }
+		void Trim()
+		{
+			if (limit > 0 && value.Length > limit) value = value.Substring(0, limit);
+			if (textComponent != null) textComponent.text = value;
+		}
 	}
 
 	public class ScrollRect : Behaviour
