@@ -157,6 +157,9 @@ namespace UnityEngine.Purchasing
 		/// <summary>Whether the store takes payment. Only tests set it; unpaid, every purchase fails.</summary>
 		public static bool answerPaid = false;
 
+		/// <summary>Seconds the purchase dialog stays up before the store answers.</summary>
+		public const float answerDelay = 1f;
+
 		/// <summary>Lists the builder's products, in AddProduct order, and reports them to the listener on the next frame, as the store answers.</summary>
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
 		{
@@ -197,17 +200,24 @@ namespace UnityEngine.Purchasing
 				this.products = products;
 			}
 
+			/// <summary>Opens the store's purchase dialog; its answer comes answerDelay seconds later: unpaid, the
+			/// purchase fails; paid, the listener gets the product with a receipt.</summary>
 			public void InitiatePurchase(Product product)
 			{
-				if (!answerPaid)
+				StoreCallback answer = new GameObject("IAPPurchase").AddComponent<StoreCallback>();
+				answer.delay = answerDelay;
+				answer.callback = () =>
 				{
-					listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
-					return;
-				}
-				transactions++;
-				product.transactionID = "transaction-" + transactions;
-				product.receipt = "{\"Store\":\"StandIn\",\"TransactionID\":\"" + product.transactionID + "\",\"Payload\":\"" + product.definition.id + "\"}";
-				listener.ProcessPurchase(new PurchaseEventArgs(product));
+					if (!answerPaid)
+					{
+						listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+						return;
+					}
+					transactions++;
+					product.transactionID = "transaction-" + transactions;
+					product.receipt = "{\"Store\":\"StandIn\",\"TransactionID\":\"" + product.transactionID + "\",\"Payload\":\"" + product.definition.id + "\"}";
+					listener.ProcessPurchase(new PurchaseEventArgs(product));
+				};
 			}
 
 			public T GetExtension<T>() where T : IStoreExtension
@@ -221,13 +231,17 @@ namespace UnityEngine.Purchasing
 			}
 		}
 
-		/// <summary>Runs the store's answer once, on its first frame, then removes itself.</summary>
+		/// <summary>Runs the store's answer once, on its first frame past the delay, then removes itself.</summary>
 		class StoreCallback : MonoBehaviour
 		{
 			public Action callback;
+			public float delay;
 
 			void Update()
 			{
+				delay -= Time.deltaTime;
+				if (delay > 0f)
+					return;
 				Destroy(gameObject);
 				callback();
 			}
