@@ -56,7 +56,7 @@ public static class SceneBuilder
 
 	static Dictionary<Type, Component> holders;
 	static Dictionary<Tuple<Component, string>, GameObject> made;
-	static GameObject main;
+	static GameObject main, soldiers;
 
 	/// <summary>Builds the scene and returns SplashScreen.main; EngineLoop.LoadScene starts it.</summary>
 	public static GameObject Build()
@@ -72,11 +72,15 @@ public static class SceneBuilder
 		main.SetActive(false);
 		foreach (Type t in firstObjects)
 			Holder(t, main.transform);
+		// SoldiersManager.Awake re-hires the saved squad, which reads the keys each Soldier.Awake names.
+		soldiers = Child("Soldiers", main.transform);
 		Holder(typeof(SoldierHiringScreen), main.transform);
 		foreach (Type t in game.GetTypes().Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !parts.Contains(t)
 			&& t.Namespace == null && !t.IsNested && !t.Name.StartsWith("iTween")).OrderBy(t => t.Name))
 			Holder(t, main.transform);
 		holders[typeof(InGamePanel)].gameObject.SetActive(false);
+		// NoticeAnimation shakes the Image on its own object.
+		holders[typeof(NoticeAnimation)].gameObject.AddComponent<Image>();
 		foreach (Component c in holders.Values.ToList())
 			Fill(c);
 		Items(holders[typeof(GenericNotification)].transform, 3, typeof(NotificationAnim));
@@ -223,7 +227,7 @@ public static class SceneBuilder
 			return true;
 		case "SoldiersManager.soldiersList":
 			f.SetValue(c, Enum.GetValues(typeof(SoldiersManager.SOLDIER_ID)).Cast<SoldiersManager.SOLDIER_ID>()
-				.Where(id => id != SoldiersManager.SOLDIER_ID.NONE).Select(id => MakeSoldier(id, c.transform)).ToList());
+				.Where(id => id != SoldiersManager.SOLDIER_ID.NONE).Select(id => MakeSoldier(id, soldiers.transform)).ToList());
 			return true;
 		case "SlotManager.slotList":
 			f.SetValue(c, Enumerable.Range(0, 8).Select(i => MakeSlot(i, c.transform)).ToList());
