@@ -58,7 +58,9 @@ public class Game
 			break;
 		case "press":
 			Press(Find(words[1]), words[2].Split(' ')[0], words[2].Contains(' ') ? words[2].Substring(words[2].IndexOf(' ') + 1) : null);
-			Run(0.5f);
+			// A finger put down on a button stays there, with no time passing, until the next command (a wait holds it, a PointerUp lifts it)
+			if (!words[2].Split(' ')[0].EndsWith("PointerDown"))
+				Run(0.5f);
 			break;
 		case "type":
 			GameObject field = Find(words[1]);

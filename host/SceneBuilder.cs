@@ -52,11 +52,14 @@ public static class SceneBuilder
 		{ "SplashScreen.versionUpgradeForcedText", "versionUpgradeForcedPanel" }, { "SplashScreen.versionUpgradeOptionalText", "versionUpgradeOptionalPanel" },
 		{ "MenuController.enteredName", "enterNameScreen" }, { "MenuController.inputField", "enterNameScreen" },
 		{ "RateUsManager.description", "rateUsPanel" }, { "RateUsManager.totalRewardAmountText", "rateUsPanel" }, { "RateUsManager.rateUsRewardObj", "rateUsPanel" },
-		{ "RateUsManager.question", "gameLikedPanel" }, { "RateUsManager.gameLikedScreen_YesText", "gameLikedPanel" }, { "RateUsManager.gameLikedScreen_NoText", "gameLikedPanel" } };
+		{ "RateUsManager.question", "gameLikedPanel" }, { "RateUsManager.gameLikedScreen_YesText", "gameLikedPanel" }, { "RateUsManager.gameLikedScreen_NoText", "gameLikedPanel" },
+		{ "Ability_ArtillaryStrike.tapCounter", "artillaryStrikeUIObject" }, { "Ability_ArtillaryStrike.percentTimeText", "artillaryStrikeUIObject" },
+		{ "Ability_SpaceRidge.spaceRidgeTimerText", "spaceRidgeTimerGO" }, { "Ability_SpaceRidge.spaceRidgeTimerFillbar", "spaceRidgeTimerGO" },
+		{ "Ability_EMPBolt.empBoltCurrentCost", "empBoltCurrentCostGO" }, { "AchievementsManager.unRewardedAchCount", "unRewardedAchCountBG" } };
 
 	static Dictionary<Type, Component> holders;
 	static Dictionary<Tuple<Component, string>, GameObject> made;
-	static GameObject main;
+	static GameObject main, soldiers;
 
 	/// <summary>Builds the scene and returns SplashScreen.main; EngineLoop.LoadScene starts it.</summary>
 	public static GameObject Build()
@@ -72,6 +75,8 @@ public static class SceneBuilder
 		main.SetActive(false);
 		foreach (Type t in firstObjects)
 			Holder(t, main.transform);
+		// SoldiersManager.Awake re-hires the saved squad, which reads the keys each Soldier.Awake names.
+		soldiers = Child("Soldiers", main.transform);
 		Holder(typeof(SoldierHiringScreen), main.transform);
 		foreach (Type t in game.GetTypes().Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !parts.Contains(t)
 			&& t.Namespace == null && !t.IsNested && !t.Name.StartsWith("iTween")).OrderBy(t => t.Name))
@@ -82,8 +87,12 @@ public static class SceneBuilder
 		Items(holders[typeof(GenericNotification)].transform, 3, typeof(NotificationAnim));
 		foreach (Type t in new[] { typeof(IngameCoinAnimationMainParent), typeof(AchievementsCoinAnimationMainParent) })
 			foreach (GameObject burst in Items(holders[t].transform, 2, typeof(AnimationCoinsParent)))
+			{
+				// A burst is active and hides its coins itself (AnimationCoinsParent.Start)
+				burst.SetActive(true);
 				foreach (GameObject coin in Items(burst.transform, 8, typeof(AnimationCoin)))
 					coin.AddComponent<Image>();
+			}
 		var menu = (MenuController)holders[typeof(MenuController)];
 		menu.inputField.textComponent = menu.enteredName;
 		return main;
@@ -103,6 +112,10 @@ public static class SceneBuilder
 			MakePanel(go, parent != null && parent.gameObject == main);
 		if (t == typeof(SoldierHiringScreen))
 			holders[typeof(LeaderUpgradeScreen)] = go.AddComponent<LeaderUpgradeScreen>();
+		if (t == typeof(NoticeAnimation))
+			go.AddComponent<Image>();
+		if (t == typeof(Drone))
+			go.AddComponent<Animation>();
 		c = go.AddComponent(t);
 		holders[t] = c;
 		return c;
@@ -223,7 +236,7 @@ public static class SceneBuilder
 			return true;
 		case "SoldiersManager.soldiersList":
 			f.SetValue(c, Enum.GetValues(typeof(SoldiersManager.SOLDIER_ID)).Cast<SoldiersManager.SOLDIER_ID>()
-				.Where(id => id != SoldiersManager.SOLDIER_ID.NONE).Select(id => MakeSoldier(id, c.transform)).ToList());
+				.Where(id => id != SoldiersManager.SOLDIER_ID.NONE).Select(id => MakeSoldier(id, soldiers.transform)).ToList());
 			return true;
 		case "SlotManager.slotList":
 			f.SetValue(c, Enumerable.Range(0, 8).Select(i => MakeSlot(i, c.transform)).ToList());

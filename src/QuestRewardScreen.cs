@@ -31,6 +31,12 @@ public class QuestRewardScreen : MonoBehaviour {
 		claimButton.SetActive (true);
 	}
 
+	// The claim button shows only while the day's reward waits to be claimed.
+	void OnEnable()
+	{
+		claimButton.SetActive (rewardKey != string.Empty);
+	}
+
 	public void ClaimPressed()
 	{
 		if (rewardKey == string.Empty) {
