@@ -263,6 +263,13 @@ public static class SceneBuilder
 			return true;
 		case "SoldierHiringScreen.scrollSnapRect_Abilities":
 			return true;
+		case "AbilityManager.cutDownCoolDownButtonPosAssigner":
+		case "DroneManager.tapDamageIncrese50GOPositionAssigner":
+			// The button flies in from where it is earned: hidden until its manager shows it
+			GameObject shown = ObjectFor(c, c is AbilityManager ? "cutDownCoolDownTimeButton" : "tapDamageIncrese50GO", c.transform);
+			shown.SetActive(false);
+			f.SetValue(c, shown.AddComponent<ButtonPositionAssigner>());
+			return true;
 		case "LeftSideButtonsManager.leftButtonsList":
 		case "RightSideButtonsManager.rightButtonsList":
 			f.SetValue(c, Enumerable.Range(0, 6).Select(i => Child("buttonPlace" + i, c.transform).AddComponent<Image>()).ToList());

@@ -24,6 +24,8 @@ public class BonusManager : MonoBehaviour {
 		if (PlayerPrefs.HasKey ("LAST_GAME_TIME")) {
 			DateTime lastGameTime = Convert.ToDateTime (PlayerPrefs.GetString ("LAST_GAME_TIME"));
 			TimeSpan ts = DateTime.Now - lastGameTime;
+			// The squad restored at the start was totalled before each soldier worked out its own damage a second (Soldier.Start)
+			SoldiersManager.instance.CalculateSoldiersTotalDPS ();
 			BigInteger totalDamage = SoldiersManager.instance.GetSoldiersTotalDPS () * new BigInteger (Convert.ToInt32 (ts.TotalSeconds));
 			BigInteger kills = totalDamage / RobotsManager.instance.GetMinionHPForCurrentLevel ();
 			GameManager.instance.offlineBonusAmount = kills * RobotsManager.instance.GetMinionKillRewardForCurrentLevel ();

@@ -161,6 +161,7 @@ public class QuestManager : MonoBehaviour {
 			SetCurrentDayNumber(GetCurrentDayNumber() + 1);
 			PlayerPrefs.SetString(TODAYS_DATE, GetTodaysDate().ToString());
 		}
+		savedLastGamePlayedDate = System.Convert.ToDateTime(PlayerPrefs.GetString(TODAYS_DATE));
 
 		questCompleteStatus.Clear();
 		questCompleteStatus.Add(false);

@@ -9,7 +9,7 @@ namespace Tests
 	/// <summary>A saved game far into play: named, past the tutorial, at a level, with what the test adds.</summary>
 	static class Saved
 	{
-		public static Play Start(int level, string iron, Action prefs = null)
+		public static Play Start(int level, string iron, Action prefs = null, bool closeBoostOffer = true)
 		{
 			string folder = Directory.CreateTempSubdirectory("game").FullName;
 			PlayerPrefs.Open(folder);
@@ -22,7 +22,7 @@ namespace Tests
 			PlayerPrefs.Save();
 			var play = new Play(folder);
 			// The 3-hour boost is offered at the start while ads are available
-			if (Play.Find("ClaimBoostFor2HrsPanel").activeSelf)
+			if (closeBoostOffer && Play.Find("ClaimBoostFor2HrsPanel").activeSelf)
 				play.Do("press ClaimBoostFor2HrsPanel NoPressed");
 			return play;
 		}
