@@ -52,7 +52,10 @@ public static class SceneBuilder
 		{ "SplashScreen.versionUpgradeForcedText", "versionUpgradeForcedPanel" }, { "SplashScreen.versionUpgradeOptionalText", "versionUpgradeOptionalPanel" },
 		{ "MenuController.enteredName", "enterNameScreen" }, { "MenuController.inputField", "enterNameScreen" },
 		{ "RateUsManager.description", "rateUsPanel" }, { "RateUsManager.totalRewardAmountText", "rateUsPanel" }, { "RateUsManager.rateUsRewardObj", "rateUsPanel" },
-		{ "RateUsManager.question", "gameLikedPanel" }, { "RateUsManager.gameLikedScreen_YesText", "gameLikedPanel" }, { "RateUsManager.gameLikedScreen_NoText", "gameLikedPanel" } };
+		{ "RateUsManager.question", "gameLikedPanel" }, { "RateUsManager.gameLikedScreen_YesText", "gameLikedPanel" }, { "RateUsManager.gameLikedScreen_NoText", "gameLikedPanel" },
+		{ "Ability_ArtillaryStrike.tapCounter", "artillaryStrikeUIObject" }, { "Ability_ArtillaryStrike.percentTimeText", "artillaryStrikeUIObject" },
+		{ "Ability_SpaceRidge.spaceRidgeTimerText", "spaceRidgeTimerGO" }, { "Ability_SpaceRidge.spaceRidgeTimerFillbar", "spaceRidgeTimerGO" },
+		{ "Ability_EMPBolt.empBoltCurrentCost", "empBoltCurrentCostGO" }, { "AchievementsManager.unRewardedAchCount", "unRewardedAchCountBG" } };
 
 	static Dictionary<Type, Component> holders;
 	static Dictionary<Tuple<Component, string>, GameObject> made;
@@ -86,8 +89,12 @@ public static class SceneBuilder
 		Items(holders[typeof(GenericNotification)].transform, 3, typeof(NotificationAnim));
 		foreach (Type t in new[] { typeof(IngameCoinAnimationMainParent), typeof(AchievementsCoinAnimationMainParent) })
 			foreach (GameObject burst in Items(holders[t].transform, 2, typeof(AnimationCoinsParent)))
+			{
+				// A burst is active and hides its coins itself (AnimationCoinsParent.Start)
+				burst.SetActive(true);
 				foreach (GameObject coin in Items(burst.transform, 8, typeof(AnimationCoin)))
 					coin.AddComponent<Image>();
+			}
 		var menu = (MenuController)holders[typeof(MenuController)];
 		menu.inputField.textComponent = menu.enteredName;
 		return main;
@@ -107,6 +114,10 @@ public static class SceneBuilder
 			MakePanel(go, parent != null && parent.gameObject == main);
 		if (t == typeof(SoldierHiringScreen))
 			holders[typeof(LeaderUpgradeScreen)] = go.AddComponent<LeaderUpgradeScreen>();
+		if (t == typeof(NoticeAnimation))
+			go.AddComponent<Image>();
+		if (t == typeof(Drone))
+			go.AddComponent<Animation>();
 		c = go.AddComponent(t);
 		holders[t] = c;
 		return c;
@@ -253,6 +264,13 @@ public static class SceneBuilder
 			s.scrollSnapRect_Soldiers.content = (s.hireSoldiersList ?? (s.hireSoldiersList = ObjectFor(c, "hireSoldiersList", c.transform))).transform;
 			return true;
 		case "SoldierHiringScreen.scrollSnapRect_Abilities":
+			return true;
+		case "AbilityManager.cutDownCoolDownButtonPosAssigner":
+		case "DroneManager.tapDamageIncrese50GOPositionAssigner":
+			// The button flies in from where it is earned: hidden until its manager shows it
+			GameObject shown = ObjectFor(c, c is AbilityManager ? "cutDownCoolDownTimeButton" : "tapDamageIncrese50GO", c.transform);
+			shown.SetActive(false);
+			f.SetValue(c, shown.AddComponent<ButtonPositionAssigner>());
 			return true;
 		case "LeftSideButtonsManager.leftButtonsList":
 		case "RightSideButtonsManager.rightButtonsList":
