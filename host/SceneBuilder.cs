@@ -82,8 +82,6 @@ public static class SceneBuilder
 			&& t.Namespace == null && !t.IsNested && !t.Name.StartsWith("iTween")).OrderBy(t => t.Name))
 			Holder(t, main.transform);
 		holders[typeof(InGamePanel)].gameObject.SetActive(false);
-		// NoticeAnimation shakes the Image on its own object.
-		holders[typeof(NoticeAnimation)].gameObject.AddComponent<Image>();
 		foreach (Component c in holders.Values.ToList())
 			Fill(c);
 		Items(holders[typeof(GenericNotification)].transform, 3, typeof(NotificationAnim));
@@ -114,6 +112,7 @@ public static class SceneBuilder
 			MakePanel(go, parent != null && parent.gameObject == main);
 		if (t == typeof(SoldierHiringScreen))
 			holders[typeof(LeaderUpgradeScreen)] = go.AddComponent<LeaderUpgradeScreen>();
+		// NoticeAnimation shakes the Image on its own object.
 		if (t == typeof(NoticeAnimation))
 			go.AddComponent<Image>();
 		if (t == typeof(Drone))
