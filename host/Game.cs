@@ -69,8 +69,11 @@ public class Game
 				field.GetComponent<Text>().text = text;
 			break;
 		case "tap":
-			Vector3 at = words.Length > 1 ? ((GameManager.instance.mainCam.WorldToScreenPoint(Find(words[1]).transform.position)))
-				: new Vector3(Screen.width / 2, 1500, 0);
+			Transform target = words.Length > 1 ? Find(words[1]).transform : null;
+			// A soldier stands where its model is: in its slot
+			if (target != null && target.GetComponent<Soldier>() != null)
+				target = target.GetChild(0);
+			Vector3 at = target != null ? GameManager.instance.mainCam.WorldToScreenPoint(target.position) : new Vector3(Screen.width / 2, 1500, 0);
 			Input.Tap(at);
 			Run(0.5f);
 			break;
@@ -115,7 +118,16 @@ public class Game
 			if (m == null)
 				continue;
 			ParameterInfo[] p = m.GetParameters();
-			m.Invoke(c, p.Length == 0 ? null : new object[] { Convert.ChangeType(argument, p[0].ParameterType) });
+			try
+			{
+				m.Invoke(c, p.Length == 0 ? null : new object[] { Convert.ChangeType(argument, p[0].ParameterType) });
+			}
+			catch (TargetInvocationException e)
+			{
+				// As an exception in a button's handler: printed and collected, and the game goes on
+				Console.Error.WriteLine(e.InnerException);
+				EngineLoop.Errors.Add(e.InnerException);
+			}
 			return;
 		}
 		output.WriteLine("no handler " + handler + " on " + go.name);

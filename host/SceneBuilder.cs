@@ -38,7 +38,8 @@ public static class SceneBuilder
 		{ "imgamePanel", typeof(InGamePanel) }, { "settingsMenu", typeof(SettingsManager) }, { "soldierHiringMenu", typeof(SoldierHiringScreen) },
 		{ "cutCoolDownTimePopUp", typeof(CutCoolDownTimePanel) }, { "exitScreen", typeof(ExitMenuScreen) }, { "storeScreen", typeof(StorePanel) },
 		{ "questScreen", typeof(QuestMenuScreen) }, { "boostFor3HoursPanel", typeof(ClaimBoostFor2HrsPanel) },
-		{ "boostFor3HrsPanel", typeof(ClaimBoostFor2HrsPanel) }, { "toughGuyText", typeof(TweenForFTUEBoxes) } };
+		{ "boostFor3HrsPanel", typeof(ClaimBoostFor2HrsPanel) }, { "toughGuyText", typeof(TweenForFTUEBoxes) },
+		{ "soldierHealthBoostButton", typeof(SoldiersHealthBoostButton) } };
 
 	// Components whose objects are panels: inactive at start, sliding in and out, locking taps while open.
 	static readonly Regex panelName = new Regex("Panel$|(?<!Info)Screen$|Menu$|PopUp$|ValuePack$|Box$|^warningOfDataLost$|^rewardScreen_");
@@ -57,6 +58,7 @@ public static class SceneBuilder
 	static Dictionary<Type, Component> holders;
 	static Dictionary<Tuple<Component, string>, GameObject> made;
 	static GameObject main;
+	static Transform soldiers;
 
 	/// <summary>Builds the scene and returns SplashScreen.main; EngineLoop.LoadScene starts it.</summary>
 	public static GameObject Build()
@@ -72,6 +74,8 @@ public static class SceneBuilder
 		main.SetActive(false);
 		foreach (Type t in firstObjects)
 			Holder(t, main.transform);
+		// The soldiers wake before SoldiersManager, whose Awake re-hires them (Soldier.Awake names their keys)
+		soldiers = Child("Soldiers", main.transform).transform;
 		Holder(typeof(SoldierHiringScreen), main.transform);
 		foreach (Type t in game.GetTypes().Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !parts.Contains(t)
 			&& t.Namespace == null && !t.IsNested && !t.Name.StartsWith("iTween")).OrderBy(t => t.Name))
@@ -82,8 +86,12 @@ public static class SceneBuilder
 		Items(holders[typeof(GenericNotification)].transform, 3, typeof(NotificationAnim));
 		foreach (Type t in new[] { typeof(IngameCoinAnimationMainParent), typeof(AchievementsCoinAnimationMainParent) })
 			foreach (GameObject burst in Items(holders[t].transform, 2, typeof(AnimationCoinsParent)))
+			{
+				// A burst is active and hides its coins itself (AnimationCoinsParent.Start)
+				burst.SetActive(true);
 				foreach (GameObject coin in Items(burst.transform, 8, typeof(AnimationCoin)))
 					coin.AddComponent<Image>();
+			}
 		var menu = (MenuController)holders[typeof(MenuController)];
 		menu.inputField.textComponent = menu.enteredName;
 		return main;
@@ -103,6 +111,8 @@ public static class SceneBuilder
 			MakePanel(go, parent != null && parent.gameObject == main);
 		if (t == typeof(SoldierHiringScreen))
 			holders[typeof(LeaderUpgradeScreen)] = go.AddComponent<LeaderUpgradeScreen>();
+		if (t == typeof(NoticeAnimation))
+			go.AddComponent<Image>();
 		c = go.AddComponent(t);
 		holders[t] = c;
 		return c;
@@ -223,7 +233,7 @@ public static class SceneBuilder
 			return true;
 		case "SoldiersManager.soldiersList":
 			f.SetValue(c, Enum.GetValues(typeof(SoldiersManager.SOLDIER_ID)).Cast<SoldiersManager.SOLDIER_ID>()
-				.Where(id => id != SoldiersManager.SOLDIER_ID.NONE).Select(id => MakeSoldier(id, c.transform)).ToList());
+				.Where(id => id != SoldiersManager.SOLDIER_ID.NONE).Select(id => MakeSoldier(id, soldiers)).ToList());
 			return true;
 		case "SlotManager.slotList":
 			f.SetValue(c, Enumerable.Range(0, 8).Select(i => MakeSlot(i, c.transform)).ToList());
@@ -249,6 +259,12 @@ public static class SceneBuilder
 			s.scrollSnapRect_Soldiers.content = (s.hireSoldiersList ?? (s.hireSoldiersList = ObjectFor(c, "hireSoldiersList", c.transform))).transform;
 			return true;
 		case "SoldierHiringScreen.scrollSnapRect_Abilities":
+			return true;
+		case "SoldiersManager.soldierHealthBoostButtonAssigner":
+			// The heal button flies in from its place: hidden until SoldiersManager shows it
+			GameObject button = Holder(typeof(SoldiersHealthBoostButton), main.transform).gameObject;
+			button.SetActive(false);
+			f.SetValue(c, button.AddComponent<ButtonPositionAssigner>());
 			return true;
 		case "LeftSideButtonsManager.leftButtonsList":
 		case "RightSideButtonsManager.rightButtonsList":

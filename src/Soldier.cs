@@ -1206,6 +1206,7 @@ public class Soldier : MonoBehaviour {
 		BigInteger temp = new BigInteger (0);
 		temp = GetCurrentTapDamageBigInteger ();
 		SetCurrentTapDamage (temp);
+		SoldiersManager.instance.CalculateSoldiersTotalDPS ();
 		upgradeArrowPos = SoldiersManager.instance.GetSoldierUpgradeArrowPos (GetId ());
 	}
 
