@@ -38,7 +38,8 @@ public static class SceneBuilder
 		{ "imgamePanel", typeof(InGamePanel) }, { "settingsMenu", typeof(SettingsManager) }, { "soldierHiringMenu", typeof(SoldierHiringScreen) },
 		{ "cutCoolDownTimePopUp", typeof(CutCoolDownTimePanel) }, { "exitScreen", typeof(ExitMenuScreen) }, { "storeScreen", typeof(StorePanel) },
 		{ "questScreen", typeof(QuestMenuScreen) }, { "boostFor3HoursPanel", typeof(ClaimBoostFor2HrsPanel) },
-		{ "boostFor3HrsPanel", typeof(ClaimBoostFor2HrsPanel) }, { "toughGuyText", typeof(TweenForFTUEBoxes) } };
+		{ "boostFor3HrsPanel", typeof(ClaimBoostFor2HrsPanel) }, { "toughGuyText", typeof(TweenForFTUEBoxes) },
+		{ "soldierHealthBoostButton", typeof(SoldiersHealthBoostButton) } };
 
 	// Components whose objects are panels: inactive at start, sliding in and out, locking taps while open.
 	static readonly Regex panelName = new Regex("Panel$|(?<!Info)Screen$|Menu$|PopUp$|ValuePack$|Box$|^warningOfDataLost$|^rewardScreen_");
@@ -142,7 +143,7 @@ public static class SceneBuilder
 			if (f.DeclaringType.Assembly != game || Special(c, f))
 				continue;
 			// Unity's serializer gives a public field of a serializable class an instance.
-			if (f.GetValue(c) == null && f.FieldType.IsSerializable && f.FieldType.Assembly == game && f.FieldType.IsClass)
+			if (f.GetValue(c) == null && f.FieldType.GetCustomAttribute<SerializableAttribute>() != null && f.FieldType.Assembly == game && f.FieldType.IsClass)
 				f.SetValue(c, Activator.CreateInstance(f.FieldType));
 			if (f.GetCustomAttribute<HideInInspector>() != null)
 				continue;
@@ -270,6 +271,12 @@ public static class SceneBuilder
 			GameObject shown = ObjectFor(c, c is AbilityManager ? "cutDownCoolDownTimeButton" : "tapDamageIncrese50GO", c.transform);
 			shown.SetActive(false);
 			f.SetValue(c, shown.AddComponent<ButtonPositionAssigner>());
+			return true;
+		case "SoldiersManager.soldierHealthBoostButtonAssigner":
+			// The heal button flies in from its place: hidden until SoldiersManager shows it
+			GameObject button = Holder(typeof(SoldiersHealthBoostButton), main.transform).gameObject;
+			button.SetActive(false);
+			f.SetValue(c, button.AddComponent<ButtonPositionAssigner>());
 			return true;
 		case "LeftSideButtonsManager.leftButtonsList":
 		case "RightSideButtonsManager.rightButtonsList":

@@ -6,43 +6,6 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>A saved game far into play: named, past the tutorial, at a level, with what the test adds.</summary>
-	static class Saved
-	{
-		public static Play Start(int level, string iron, Action prefs = null, bool closeBoostOffer = true)
-		{
-			string folder = Directory.CreateTempSubdirectory("game").FullName;
-			PlayerPrefs.Open(folder);
-			PlayerPrefs.SetString("PLAYER_NAME", "Ann");
-			PlayerPrefs.SetInt("CURRENT_FTUE_STATE", (int)FTUEManager.FTUE_STATE.FTUE_DONE);
-			PlayerPrefs.SetInt("PLAYER_LEVEL", level);
-			PlayerPrefs.SetString("TOTAL_COINS", iron);
-			if (prefs != null)
-				prefs();
-			PlayerPrefs.Save();
-			var play = new Play(folder);
-			// The 3-hour boost is offered at the start while ads are available
-			if (closeBoostOffer && Play.Find("ClaimBoostFor2HrsPanel").activeSelf)
-				play.Do("press ClaimBoostFor2HrsPanel NoPressed");
-			return play;
-		}
-
-		public static string In(double minutes)
-		{
-			return DateTime.Now.AddMinutes(minutes).ToString();
-		}
-
-		public static BigInteger Iron()
-		{
-			return GeneralManager.instance.GetTotalIronBigInteger();
-		}
-
-		public static BigInteger RobotHealth()
-		{
-			return RobotsManager.instance.activeRobot.GetHealth_BigInteger();
-		}
-	}
-
 	/// <summary>The five abilities: use, upgrade, more Gold Rush, cut cooldowns (issue 5).</summary>
 	public class AbilityTests
 	{

@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using IronGiant;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -57,6 +59,67 @@ namespace Tests
 		public void NoErrors()
 		{
 			Assert.Empty(EngineLoop.Errors.Select(e => e.ToString()));
+		}
+	}
+
+	/// <summary>A saved game far into play: a named player past the tutorial, with what the test adds, then the game started on it.</summary>
+	static class Saved
+	{
+		public static Play Start(int level, string iron, Action prefs = null, bool closeBoostOffer = true)
+		{
+			return Begin(() =>
+			{
+				PlayerPrefs.SetInt("PLAYER_LEVEL", level);
+				PlayerPrefs.SetString("TOTAL_COINS", iron);
+				if (prefs != null)
+					prefs();
+			}, closeBoostOffer);
+		}
+
+		public static Play Start(params (string key, object value)[] entries)
+		{
+			return Begin(() =>
+			{
+				foreach (var e in entries)
+				{
+					if (e.value is int)
+						PlayerPrefs.SetInt(e.key, (int)e.value);
+					else if (e.value is float)
+						PlayerPrefs.SetFloat(e.key, (float)e.value);
+					else
+						PlayerPrefs.SetString(e.key, (string)e.value);
+				}
+			}, true);
+		}
+
+		static Play Begin(Action prefs, bool closeBoostOffer)
+		{
+			string folder = Directory.CreateTempSubdirectory("game").FullName;
+			PlayerPrefs.Open(folder);
+			PlayerPrefs.SetString("PLAYER_NAME", "Ann");
+			PlayerPrefs.SetInt("CURRENT_FTUE_STATE", (int)FTUEManager.FTUE_STATE.FTUE_DONE);
+			prefs();
+			PlayerPrefs.Save();
+			var play = new Play(folder);
+			// The 3-hour boost is offered at the start while ads are available
+			if (closeBoostOffer && Play.Find("ClaimBoostFor2HrsPanel").activeSelf)
+				play.Do("press ClaimBoostFor2HrsPanel NoPressed");
+			return play;
+		}
+
+		public static string In(double minutes)
+		{
+			return DateTime.Now.AddMinutes(minutes).ToString();
+		}
+
+		public static BigInteger Iron()
+		{
+			return GeneralManager.instance.GetTotalIronBigInteger();
+		}
+
+		public static BigInteger RobotHealth()
+		{
+			return RobotsManager.instance.activeRobot.GetHealth_BigInteger();
 		}
 	}
 }
