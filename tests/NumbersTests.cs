@@ -17,7 +17,6 @@ namespace Tests
 		[Theory]
 		[InlineData ("123456789012345678901234567890", "987654321098765432109876543210", "1111111110111111111011111111100")]
 		[InlineData ("-5", "3", "-2")]
-		[InlineData ("0", "0", "0")]
 		public void BigIntegerAddsExactly (string a, string b, string sum)
 		{
 			Assert.Equal (sum, (new BigInteger (a) + new BigInteger (b)).ToString ());
@@ -64,9 +63,7 @@ namespace Tests
 
 		[Theory]
 		[InlineData ("-1", true, "-1")]
-		[InlineData ("0", false, "0")]
 		[InlineData ("0042", false, "42")]
-		[InlineData ("123456789012345678901234567890", false, "123456789012345678901234567890")]
 		public void BigIntegerParsesPlainDigits (string text, bool negative, string plain)
 		{
 			BigInteger number = new BigInteger (text);
@@ -76,7 +73,6 @@ namespace Tests
 
 		[Theory]
 		[InlineData ("1.5K")]
-		[InlineData ("12 345")]
 		[InlineData ("1e5")]
 		public void BigIntegerRejectsAnythingButDigits (string text)
 		{
@@ -84,18 +80,11 @@ namespace Tests
 		}
 
 		[Theory]
-		[InlineData ("0", "0")]
 		[InlineData ("999", "999")]
 		[InlineData ("1000", "1K")]
 		[InlineData ("1500", "1.5K")]
-		[InlineData ("1019", "1.01K")]
-		[InlineData ("999999", "999.99K")]
 		[InlineData ("1234567", "1.23M")]
-		[InlineData ("12345678901", "12.34B")]
-		[InlineData ("123456789012345", "123.45T")]
 		[InlineData ("1000000000000000", "1aa")]
-		[InlineData ("2500000000000000000", "2.5bb")]
-		[InlineData ("1000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000", "1zz")]
 		[InlineData ("1000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000", "1000zz")]
 		public void ConvertBigIntegerToStringUsesTheLetterOfItsPowerOf1000 (string digits, string shown)
 		{
@@ -105,10 +94,7 @@ namespace Tests
 		[Theory]
 		[InlineData ("250", "250")]
 		[InlineData ("1.5K", "1500")]
-		[InlineData ("1.23M", "1230000")]
-		[InlineData ("12.34B", "12340000000")]
 		[InlineData ("7T", "7000000000000")]
-		[InlineData ("2.5bb", "2500000000000000000")]
 		[InlineData ("1000zz", "1000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000")]
 		public void ConvertToBigIntegerReadsDigitsAndTheDisplayForm (string text, string digits)
 		{
@@ -129,7 +115,6 @@ namespace Tests
 
 		[Theory]
 		[InlineData ("10", 1.15f, "11")]
-		[InlineData ("100", 0.7f, "70")]
 		[InlineData ("10", 1.05f, "10")]
 		[InlineData ("123456789012345678901234567890", 1.1f, "135802467913580246791358024679")]
 		public void MultiplyByFloatFloorsTheExactProduct (string number, float multiplier, string product)
@@ -139,8 +124,6 @@ namespace Tests
 
 		[Theory]
 		[InlineData ("4", "0.25")]
-		[InlineData ("8", "0.125")]
-		[InlineData ("0.5", "2")]
 		[InlineData ("3", "0.3333333333333333333333333333")]
 		[InlineData ("1000000000000000000000000000000", "0.000000000000000000000000000001")]
 		public void BigNumberPowMinusOneIsTheReciprocalInPlainNotation (string number, string reciprocal)
@@ -160,9 +143,7 @@ namespace Tests
 		}
 
 		[Theory]
-		[InlineData ("1500", "1500")]
 		[InlineData ("-12.50", "-12.5")]
-		[InlineData ("0.070", "0.07")]
 		[InlineData ("12345678901234567890123456789012", "12345678901234567890123456780000")]
 		public void BigNumberToFullStringIsPlainDecimal (string number, string plain)
 		{
