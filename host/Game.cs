@@ -135,16 +135,30 @@ public class Game
 		output.WriteLine("no handler " + handler + " on " + go.name);
 	}
 
-	/// <summary>What the screen shows: the iron total, the open panels, and every text shown.</summary>
+	/// <summary>What the screen shows: the iron total, the open panels, the buttons and tutorial hints shown, and every text shown.</summary>
 	public void PrintScreen()
 	{
 		var sb = new StringBuilder();
 		if (Find("main").activeSelf)
 			sb.AppendLine("iron: " + GeneralManager.instance.GetTotalIronString());
 		sb.AppendLine("panels: " + string.Join(", ", EngineLoop.Objects.Where(o => o.activeInHierarchy && o.GetComponent<PanelMoveInMoveOutAnimation>() != null).Select(o => o.name)));
+		// The buttons that the code shows and hides (an element named ...Button, one that flies in, the drone), and the tutorial's arrows and info screens
+		sb.AppendLine("shown: " + string.Join(", ", EngineLoop.Objects.Where(o => o.activeInHierarchy && (IsButton(o) || o.GetComponent<ButtonPositionAssigner>() != null
+			|| o.GetComponent<Drone>() != null || o.transform.parent?.GetComponent<FTUEManager>() != null)).Select(o => Label(o.transform))));
 		foreach (GameObject o in EngineLoop.Objects.Where(o => o.activeInHierarchy && o.GetComponent<Text>() != null && o.GetComponent<Text>().text != ""))
-			sb.AppendLine(o.transform.parent.name + "/" + o.name + ": " + o.GetComponent<Text>().text);
+			sb.AppendLine(Label(o.transform) + ": " + o.GetComponent<Text>().text);
 		output.Write(sb.ToString());
+	}
+
+	static bool IsButton(GameObject o)
+	{
+		return o.name.EndsWith("Button", StringComparison.OrdinalIgnoreCase) && o.GetComponent<MonoBehaviour>() == null;
+	}
+
+	/// <summary>An element is named with the object that holds it; a button's label with the button's holder too, e.g. Card_FEMALE_SMG/hireButton/hireCostText.</summary>
+	static string Label(Transform t)
+	{
+		return (IsButton(t.parent.gameObject) ? Label(t.parent) : t.parent.name) + "/" + t.name;
 	}
 
 	public void Quit()

@@ -56,7 +56,9 @@ public static class SceneBuilder
 		{ "RateUsManager.question", "gameLikedPanel" }, { "RateUsManager.gameLikedScreen_YesText", "gameLikedPanel" }, { "RateUsManager.gameLikedScreen_NoText", "gameLikedPanel" },
 		{ "Ability_ArtillaryStrike.tapCounter", "artillaryStrikeUIObject" }, { "Ability_ArtillaryStrike.percentTimeText", "artillaryStrikeUIObject" },
 		{ "Ability_SpaceRidge.spaceRidgeTimerText", "spaceRidgeTimerGO" }, { "Ability_SpaceRidge.spaceRidgeTimerFillbar", "spaceRidgeTimerGO" },
-		{ "Ability_EMPBolt.empBoltCurrentCost", "empBoltCurrentCostGO" }, { "AchievementsManager.unRewardedAchCount", "unRewardedAchCountBG" } };
+		{ "Ability_EMPBolt.empBoltCurrentCost", "empBoltCurrentCostGO" }, { "AchievementsManager.unRewardedAchCount", "unRewardedAchCountBG" },
+		{ "SoldierHiringMenuItem.hireCostText", "hireButton" }, { "SoldierHiringMenuItem.upgradeCostText", "UpgradeButton" },
+		{ "SoldierHiringMenuItem.reviveCost", "reviveButton" } };
 
 	static Dictionary<Type, Component> holders;
 	static Dictionary<Tuple<Component, string>, GameObject> made;
@@ -204,7 +206,8 @@ public static class SceneBuilder
 			go.AddComponent<Animation>();
 		if (name == "upgradeEffect")
 			go.AddComponent<SoldierUpgradeEffect>();
-		if (name == "maxedOutText")
+		// Shown by the code when its time comes
+		if (name == "maxedOutText" || name == "leaveBattleButton")
 			go.SetActive(false);
 		made[key] = go;
 		return go;

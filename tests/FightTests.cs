@@ -151,7 +151,7 @@ namespace Tests
 			Assert.Equal(2, Leader.instance.GetCurrentLevel());
 			Assert.Equal("22", Leader.instance.GetCurrentTapDamageString());
 			Assert.Equal("70", GeneralManager.instance.GetTotalIronBigInteger().ToString());
-			Assert.Contains("Card_Leader/upgradeCostText: 33", play.Screen());
+			Assert.Contains("Card_Leader/UpgradeButton/upgradeCostText: 33", play.Screen());
 			play.NoErrors();
 		}
 

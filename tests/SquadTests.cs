@@ -59,6 +59,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void PagingFromAHiredSoldierToAnUnhiredOneHiresIntoAFreeSlot()
+		{
+			var play = Saved.Start(("TOTAL_COINS", "1000"), ("SLOT_0OccupiedBy", "MALE_SNIPER"));
+			play.Do("tap Soldier_MALE_SNIPER", "press SoldierHiringScreen LeftArrowButtonPressed", "press SoldierHiringScreen LeftArrowButtonPressed");
+			Assert.Contains("Card_FEMALE_SMG/hireButton/hireCostText: 50", play.Screen());
+			play.Do("press Card_FEMALE_SMG HireButtonPressed");
+			Assert.Equal(SoldiersManager.SOLDIER_ID.FEMALE_SMG, SlotManager.instance.slotList[1].GetAssociatedSoldierId());
+			var card = Play.Find("Card_FEMALE_SMG").GetComponent<SoldierHiringMenuItem>();
+			Assert.True(card.UpgradeButton.activeSelf && !card.hireButton.activeSelf);
+			play.NoErrors();
+		}
+
+		[Fact]
 		public void AHireWithoutEnoughIronOrBeforeItsLevelIsRefused()
 		{
 			var play = Saved.Start(("TOTAL_COINS", "1399"));
@@ -98,7 +111,7 @@ namespace Tests
 			Assert.True(GeneralManager.instance.GetTotalIronBigInteger() < Smg.GetNextLevelUpgradeCost());
 			Assert.True(Smg.GetDPS_BigInteger() > 40);
 			Assert.Equal(Smg.GetDPS_BigInteger(), SoldiersManager.instance.GetSoldiersTotalDPS());
-			Assert.Contains("Card_FEMALE_SMG/upgradeCostText: " + GeneralManager.instance.ConvertBigIntegerToString(Smg.GetNextLevelUpgradeCost()), play.Screen());
+			Assert.Contains("Card_FEMALE_SMG/UpgradeButton/upgradeCostText: " + GeneralManager.instance.ConvertBigIntegerToString(Smg.GetNextLevelUpgradeCost()), play.Screen());
 			play.NoErrors();
 		}
 

@@ -18,8 +18,18 @@ public class ScrollSnapRect : MonoBehaviour
 		SetPage(SoldiersManager.instance.currentPageInHiringScreen - 1);
 	}
 
+	// At the end of the scroll the page's card gets its full refresh, and the highlight follows the page as the tab's handler sets it.
 	void SetPage(int page)
 	{
-		SoldiersManager.instance.currentPageInHiringScreen = Mathf.Clamp(page, 0, content.childCount - 1);
+		int current = SoldiersManager.instance.currentPageInHiringScreen = Mathf.Clamp(page, 0, content.childCount - 1);
+		SoldierHiringMenuItem card = content.GetChild(current).GetComponent<SoldierHiringMenuItem>();
+		if (card == null)
+		{
+			LeaderUpgradeScreen.instance.HighLightAbility(current);
+			return;
+		}
+		card.UpdateAllValues();
+		SlotManager.instance.UnHighLightSlot();
+		SlotManager.instance.HighlightSlot(SoldiersManager.instance.MapCurrentPageToSoldierId(current));
 	}
 }

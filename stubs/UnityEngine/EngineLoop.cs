@@ -59,10 +59,13 @@ namespace UnityEngine
 				Frame(step);
 		}
 
+		// OnApplicationPause to active behaviours; going to the background then saves PlayerPrefs, as on phones.
 		public static void Pause(bool paused)
 		{
 			foreach (var b in behaviours.ToArray())
 				if (b.go.activeInHierarchy) Send(b, For(b).OnApplicationPause, paused);
+			if (paused)
+				PlayerPrefs.Save();
 		}
 
 		// OnApplicationQuit to active behaviours, then PlayerPrefs.Save().
