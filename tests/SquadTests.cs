@@ -146,6 +146,7 @@ namespace Tests
 		[Fact]
 		public void AWoundedSoldierIsHealedByWatchingAnAd()
 		{
+			UnityEngine.Random.InitState(3);
 			var play = Saved.Start(("SLOT_0OccupiedBy", "FEMALE_SMG"), ("HEALTH_FEMALE_SMG", 4f));
 			play.Do("wait 61");
 			Assert.True(Play.Find("SoldiersHealthBoostButton").activeSelf);
