@@ -322,7 +322,7 @@ public class Ability_ArtillaryStrike : MonoBehaviour
 
 	public void Ability_ArtillaryStrike_PointerUp()
 	{
-		if(FTUEManager.instance.IsScreenLocked()) return;
+		if(FTUEManager.instance.IsScreenLocked()) { isPointerDown = false; return; }
 		if(!isPointerDown) return;
 		if(tapTime < 0.4f)
 		{

@@ -464,6 +464,7 @@ public class Ability_Chocolate : MonoBehaviour
 	public void Ability_Chocolate_PointerUp ()
 	{
 		if (FTUEManager.instance.IsScreenLocked () == true) {
+			isPointerDown = false;
 			return;
 		}
 

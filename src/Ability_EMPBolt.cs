@@ -253,6 +253,7 @@ public class Ability_EMPBolt : MonoBehaviour {
                     fillBar.rectTransform.localScale = new Vector3(1, 1, 1);
                     fillBar.gameObject.SetActive(false);
                     icon.gameObject.SetActive(false);
+                    GetCoolDownTime();
                 }
                 break;
         }

@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using IronGiant;
 using System.Xml;
+using System.Globalization;
 
 public class Ability_GodMode : MonoBehaviour 
 {
@@ -180,12 +181,12 @@ public class Ability_GodMode : MonoBehaviour
 			currentLevelCriticalTapDamagePercentIncrement = int.Parse (currentLevelXmlNode.SelectSingleNode ("CriticalDamage_PercentIncrement").InnerText);
 
 			//NEXT
-			XmlNode nextLevelXmlNode = xmlNode.SelectSingleNode ("Level_" + currentLevel + 1);
-			nextLevelTapDamagePercentIncrement = int.Parse (currentLevelXmlNode.SelectSingleNode ("TapDamage_PercentIncrement").InnerText);
-			nextLevelCriticalTapDamagePercentIncrement = int.Parse (currentLevelXmlNode.SelectSingleNode ("CriticalDamage_PercentIncrement").InnerText);
+			XmlNode nextLevelXmlNode = xmlNode.SelectSingleNode ("Level_" + (currentLevel + 1));
+			nextLevelTapDamagePercentIncrement = int.Parse (nextLevelXmlNode.SelectSingleNode ("TapDamage_PercentIncrement").InnerText);
+			nextLevelCriticalTapDamagePercentIncrement = int.Parse (nextLevelXmlNode.SelectSingleNode ("CriticalDamage_PercentIncrement").InnerText);
 
 			SetCurrentCost (nextLevelUpgradeCost.ToString());
-			float value = float.Parse(currentLevelXmlNode.SelectSingleNode ("UpgradeCostPercent").InnerText);
+			float value = float.Parse(currentLevelXmlNode.SelectSingleNode ("UpgradeCostPercent").InnerText, CultureInfo.InvariantCulture);
 
 			BigNumbers.BigNumber percentValue = (BigNumbers.BigNumber)value * new BigNumbers.BigNumber (GetCurrentCostString());
 
@@ -251,6 +252,7 @@ public class Ability_GodMode : MonoBehaviour
 	public void Activity_GodMode_PointerUp ()
 	{
 		if (FTUEManager.instance.IsScreenLocked ()) {
+			isPointerDown = false;
 			return;
 		}
 		
@@ -383,11 +385,11 @@ public class Ability_GodMode : MonoBehaviour
 		currentLevelCriticalTapDamagePercentIncrement = int.Parse (currentLevelXmlNode.SelectSingleNode ("CriticalDamage_PercentIncrement").InnerText);
 
 		//NEXT
-		XmlNode nextLevelXmlNode = xmlNode.SelectSingleNode ("Level_" + GetCurrentLevel() + 1);
-		nextLevelTapDamagePercentIncrement = int.Parse (currentLevelXmlNode.SelectSingleNode ("TapDamage_PercentIncrement").InnerText);
-		nextLevelCriticalTapDamagePercentIncrement = int.Parse (currentLevelXmlNode.SelectSingleNode ("CriticalDamage_PercentIncrement").InnerText);
+		XmlNode nextLevelXmlNode = xmlNode.SelectSingleNode ("Level_" + (GetCurrentLevel() + 1));
+		nextLevelTapDamagePercentIncrement = int.Parse (nextLevelXmlNode.SelectSingleNode ("TapDamage_PercentIncrement").InnerText);
+		nextLevelCriticalTapDamagePercentIncrement = int.Parse (nextLevelXmlNode.SelectSingleNode ("CriticalDamage_PercentIncrement").InnerText);
 
-		float value = float.Parse(currentLevelXmlNode.SelectSingleNode ("UpgradeCostPercent").InnerText);
+		float value = float.Parse(currentLevelXmlNode.SelectSingleNode ("UpgradeCostPercent").InnerText, CultureInfo.InvariantCulture);
 		
 		BigNumbers.BigNumber percentValue = (BigNumbers.BigNumber)value * new BigNumbers.BigNumber (GetCurrentCostString());
 		

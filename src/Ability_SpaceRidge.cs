@@ -307,6 +307,7 @@ public class Ability_SpaceRidge : MonoBehaviour
     {
         if (FTUEManager.instance.IsScreenLocked())
         {
+            isPointerDown = false;
             return;
         }
 

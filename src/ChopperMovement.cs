@@ -24,7 +24,7 @@ public class ChopperMovement : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(isEnabled){
-			transform.localPosition = new Vector3(transform.localPosition.x + speed, transform.localPosition.y ,transform.position.z);
+			transform.localPosition = new Vector3(transform.localPosition.x + speed, transform.localPosition.y ,transform.localPosition.z);
 
 			dist+=speed;
 			if(dist > distanceToBeCovered){

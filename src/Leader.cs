@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 using IronGiant;
 
 public class Leader : MonoBehaviour {
@@ -37,7 +38,7 @@ public class Leader : MonoBehaviour {
 		{
 			level = 40;
 		}
-		return float.Parse (leaderData.SelectSingleNode ("L" + level.ToString ()).SelectSingleNode (letter).InnerText);
+		return float.Parse (leaderData.SelectSingleNode ("L" + level.ToString ()).SelectSingleNode (letter).InnerText, CultureInfo.InvariantCulture);
 	}
 
 	public int GetCurrentLevel()

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System;
 using System.Text;
 using System.Xml;
+using System.Globalization;
 using System.IO;
 using GameAnalyticsSDK;
 using IronGiant;
@@ -701,13 +702,13 @@ public class RobotsManager : MonoBehaviour
         #endregion
         #region KillRewardMultiplyAndStore
         value = mainNode.SelectSingleNode("M" + playerLevel.ToString()).InnerText;
-        float multiplyAmountMinion = float.Parse(value);
+        float multiplyAmountMinion = float.Parse(value, CultureInfo.InvariantCulture);
         BigInteger minionReward = GeneralManager.instance.Multiply_BigIntergerAndFloat_ReturnBigInteger(GetMinionKillRewardForCurrentLevel(), multiplyAmountMinion);
         PlayerPrefs.SetString("CURRENT_LEVEL_MINION_KILLREWARD", minionReward.ToString());
 
 
         value = mainNode.SelectSingleNode("BK" + playerLevel.ToString()).InnerText;
-        float multiplyAmountBoss = float.Parse(value);
+        float multiplyAmountBoss = float.Parse(value, CultureInfo.InvariantCulture);
         BigInteger warBondReward = GeneralManager.instance.Multiply_BigIntergerAndFloat_ReturnBigInteger(GetBossKillRewardForCurrentLevel(), multiplyAmountBoss);
         PlayerPrefs.SetString("CURRENT_LEVEL_BOSS_KILLREWARD", warBondReward.ToString());
 
@@ -724,7 +725,7 @@ public class RobotsManager : MonoBehaviour
             XmlNode mainNode = GeneralManager.instance.xmlDocRobotHpAndRewards.SelectSingleNode("RobotHPAndReward");
             string value = mainNode.SelectSingleNode("BaseValue_MinionHP").InnerText;
             string multiplier = mainNode.SelectSingleNode("HM1").InnerText;
-            minionHealthMultiplier1 = float.Parse(multiplier);
+            minionHealthMultiplier1 = float.Parse(multiplier, CultureInfo.InvariantCulture);
             BigInteger initialHealthOfLevel = GeneralManager.instance.Multiply_BigIntergerAndFloat_ReturnBigInteger(new BigInteger(value), minionHealthMultiplier1);
             PlayerPrefs.SetString("CURRENT_LEVEL_MINION_HP", initialHealthOfLevel.ToString());
             return initialHealthOfLevel;
@@ -901,7 +902,7 @@ public class RobotsManager : MonoBehaviour
         }
 
         int count = list.Count;
-        int index = UnityEngine.Random.Range(0, count - 1);
+        int index = UnityEngine.Random.Range(0, count);
         return list[index].GetId();
     }
 
@@ -917,7 +918,7 @@ public class RobotsManager : MonoBehaviour
             }
         }
         int count = list.Count;
-        int index = UnityEngine.Random.Range(0, count - 1);
+        int index = UnityEngine.Random.Range(0, count);
         return list[index].GetId();
     }
 
@@ -1400,79 +1401,79 @@ public class RobotsManager : MonoBehaviour
         string value = string.Empty;
         XmlNode mainNode = GeneralManager.instance.xmlDocRobotHpAndRewards.SelectSingleNode("RobotHPAndReward");
         value = mainNode.SelectSingleNode("HM1").InnerText;
-        minionHealthMultiplier1 = float.Parse(value);
+        minionHealthMultiplier1 = float.Parse(value, CultureInfo.InvariantCulture);
 
         value = mainNode.SelectSingleNode("HM2").InnerText;
-        minionHealthMultiplier2 = float.Parse(value);
+        minionHealthMultiplier2 = float.Parse(value, CultureInfo.InvariantCulture);
 
         value = mainNode.SelectSingleNode("HM3").InnerText;
-        minionHealthMultiplier3 = float.Parse(value);
+        minionHealthMultiplier3 = float.Parse(value, CultureInfo.InvariantCulture);
 
         value = mainNode.SelectSingleNode("HM4").InnerText;
-        minionHealthMultiplier4 = float.Parse(value);
+        minionHealthMultiplier4 = float.Parse(value, CultureInfo.InvariantCulture);
 
         value = mainNode.SelectSingleNode("HM5").InnerText;
-        minionHealthMultiplier5 = float.Parse(value);
+        minionHealthMultiplier5 = float.Parse(value, CultureInfo.InvariantCulture);
 
         value = mainNode.SelectSingleNode("HM6").InnerText;
-        minionHealthMultiplier6 = float.Parse(value);
+        minionHealthMultiplier6 = float.Parse(value, CultureInfo.InvariantCulture);
 
         value = mainNode.SelectSingleNode("HM7").InnerText;
-        minionHealthMultiplier7 = float.Parse(value);
+        minionHealthMultiplier7 = float.Parse(value, CultureInfo.InvariantCulture);
 
         value = mainNode.SelectSingleNode("HM8").InnerText;
-        minionHealthMultiplier8 = float.Parse(value);
+        minionHealthMultiplier8 = float.Parse(value, CultureInfo.InvariantCulture);
 
         value = mainNode.SelectSingleNode("HM9").InnerText;
-        minionHealthMultiplier9 = float.Parse(value);
+        minionHealthMultiplier9 = float.Parse(value, CultureInfo.InvariantCulture);
 
         value = mainNode.SelectSingleNode("HM10").InnerText;
-        minionHealthMultiplier10 = float.Parse(value);
+        minionHealthMultiplier10 = float.Parse(value, CultureInfo.InvariantCulture);
 
         value = mainNode.SelectSingleNode("HM11").InnerText;
-        minionHealthMultiplier11 = float.Parse(value);
+        minionHealthMultiplier11 = float.Parse(value, CultureInfo.InvariantCulture);
 
         value = mainNode.SelectSingleNode("HM100").InnerText;
-        minionHealthMultiplier100 = float.Parse(value);
+        minionHealthMultiplier100 = float.Parse(value, CultureInfo.InvariantCulture);
 
         value = mainNode.SelectSingleNode("HM200").InnerText;
-        minionHealthMultiplier200 = float.Parse(value);
+        minionHealthMultiplier200 = float.Parse(value, CultureInfo.InvariantCulture);
 
         value = mainNode.SelectSingleNode("HM400").InnerText;
-        minionHealthMultiplier400 = float.Parse(value);
+        minionHealthMultiplier400 = float.Parse(value, CultureInfo.InvariantCulture);
 
         value = mainNode.SelectSingleNode("HM600").InnerText;
-        minionHealthMultiplier600 = float.Parse(value);
+        minionHealthMultiplier600 = float.Parse(value, CultureInfo.InvariantCulture);
 
         value = mainNode.SelectSingleNode("BM1").InnerText;
-        bossHealthMultiplier1 = float.Parse(value);
+        bossHealthMultiplier1 = float.Parse(value, CultureInfo.InvariantCulture);
 
         value = mainNode.SelectSingleNode("BM2").InnerText;
-        bossHealthMultiplier2 = float.Parse(value);
+        bossHealthMultiplier2 = float.Parse(value, CultureInfo.InvariantCulture);
 
         value = mainNode.SelectSingleNode("BM3").InnerText;
-        bossHealthMultiplier3 = float.Parse(value);
+        bossHealthMultiplier3 = float.Parse(value, CultureInfo.InvariantCulture);
 
         value = mainNode.SelectSingleNode("BM4").InnerText;
-        bossHealthMultiplier4 = float.Parse(value);
+        bossHealthMultiplier4 = float.Parse(value, CultureInfo.InvariantCulture);
 
         value = mainNode.SelectSingleNode("BM5").InnerText;
-        bossHealthMultiplier5 = float.Parse(value);
+        bossHealthMultiplier5 = float.Parse(value, CultureInfo.InvariantCulture);
 
         value = mainNode.SelectSingleNode("BM6").InnerText;
-        bossHealthMultiplier6 = float.Parse(value);
+        bossHealthMultiplier6 = float.Parse(value, CultureInfo.InvariantCulture);
 
         value = mainNode.SelectSingleNode("BM7").InnerText;
-        bossHealthMultiplier7 = float.Parse(value);
+        bossHealthMultiplier7 = float.Parse(value, CultureInfo.InvariantCulture);
 
         value = mainNode.SelectSingleNode("BM8").InnerText;
-        bossHealthMultiplier8 = float.Parse(value);
+        bossHealthMultiplier8 = float.Parse(value, CultureInfo.InvariantCulture);
 
         value = mainNode.SelectSingleNode("BM9").InnerText;
-        bossHealthMultiplier9 = float.Parse(value);
+        bossHealthMultiplier9 = float.Parse(value, CultureInfo.InvariantCulture);
 
         value = mainNode.SelectSingleNode("BM10").InnerText;
-        bossHealthMultiplier10 = float.Parse(value);
+        bossHealthMultiplier10 = float.Parse(value, CultureInfo.InvariantCulture);
 
         listBossHealthMultipliers.Add(bossHealthMultiplier1);
         listBossHealthMultipliers.Add(bossHealthMultiplier2);
@@ -1621,6 +1622,7 @@ public class RobotsManager : MonoBehaviour
             bossOrMegaBossTimer = bossOrMegaBossTimer - Time.deltaTime;
             if (bossOrMegaBossTimer < 0)
             {
+                isThisBossOrMegaBoss = false;
                 SetRobotSequenceIndex(-99);
                 SetBossAppearanceCounter(0);
                 EnableFightBossButton();
@@ -1792,7 +1794,7 @@ public class RobotsManager : MonoBehaviour
             AchievementsManager.instance.SetTotalRobotsKillCounter(AchievementsManager.instance.GetTotalRobotsKillCounter() + 1);
         }
         UpdateRobotHPOnScreen(activeRobot.GetHealth_String());
-        if (previousRobotType == ROBOT_TYPE.MEGA_BOSS)
+        if (!removeToLeft && previousRobotType == ROBOT_TYPE.MEGA_BOSS)
         {
             AchievementsManager.instance.SetTotalMegaBossKillCounter(AchievementsManager.instance.GetTotalMegaBossKillCounter() + 1);
         }

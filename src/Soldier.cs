@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Xml;
+using System.Globalization;
 using UnityEngine.UI;
 using IronGiant;
 
@@ -321,7 +322,7 @@ public class Soldier : MonoBehaviour {
 		}
 		string str = "S" + level.ToString ();
 		XmlNode node = root.SelectSingleNode (str);
-		float costIncrementIndex =  float.Parse(node.SelectSingleNode ("C").InnerText);
+		float costIncrementIndex =  float.Parse(node.SelectSingleNode ("C").InnerText, CultureInfo.InvariantCulture);
 		return GeneralManager.instance.Multiply_BigIntergerAndFloat_ReturnBigInteger (GetCurrentLevelCostBigInteger (), costIncrementIndex);
 	}
 		
@@ -346,7 +347,7 @@ public class Soldier : MonoBehaviour {
 		}
 		string str = "S" + level.ToString ();
 		XmlNode node = root.SelectSingleNode (str);
-		float incrementIndex =  float.Parse(node.SelectSingleNode ("D").InnerText);
+		float incrementIndex =  float.Parse(node.SelectSingleNode ("D").InnerText, CultureInfo.InvariantCulture);
 		BigInteger dpsIncr = GeneralManager.instance.Multiply_BigIntergerAndFloat_ReturnBigInteger (DPS_BigInteger, incrementIndex);
 		return GeneralManager.instance.Multiply_BigIntergerAndFloat_ReturnBigInteger (dpsIncr, GetTIME_PER_ATTACK ());
 	}
@@ -770,6 +771,7 @@ public class Soldier : MonoBehaviour {
 				else if(RobotsManager.instance.activeRobot.GetIsRobotAttached() && !RobotsManager.instance.activeRobot.IsDyingOrAppearing() )
 				{
 					RobotsManager.instance.ReduceHealthOnAttack (totalDamage);
+					totalDamage = 0;
 				}
 			}
 		}
@@ -828,6 +830,7 @@ public class Soldier : MonoBehaviour {
 				else if(RobotsManager.instance.activeRobot.GetIsRobotAttached() && !RobotsManager.instance.activeRobot.IsDyingOrAppearing() )
 				{
 					RobotsManager.instance.ReduceHealthOnAttack (totalDamage);
+					totalDamage = 0;
 				}
 			}
 		}
@@ -881,6 +884,7 @@ public class Soldier : MonoBehaviour {
 				else if(RobotsManager.instance.activeRobot.GetIsRobotAttached() && !RobotsManager.instance.activeRobot.IsDyingOrAppearing() )
 				{
 					RobotsManager.instance.ReduceHealthOnAttack (totalDamage);
+					totalDamage = 0;
 				}
 			}
 		}
@@ -934,6 +938,7 @@ public class Soldier : MonoBehaviour {
 				else if(RobotsManager.instance.activeRobot.GetIsRobotAttached() && !RobotsManager.instance.activeRobot.IsDyingOrAppearing() )
 				{
 					RobotsManager.instance.ReduceHealthOnAttack (totalDamage);
+					totalDamage = 0;
 				}
 			}
 		}
@@ -989,6 +994,7 @@ public class Soldier : MonoBehaviour {
 				else if(RobotsManager.instance.activeRobot.GetIsRobotAttached() && !RobotsManager.instance.activeRobot.IsDyingOrAppearing() )
 				{
 					RobotsManager.instance.ReduceHealthOnAttack (totalDamage);
+					totalDamage = 0;
 				}
 			}
 		}
@@ -1044,6 +1050,7 @@ public class Soldier : MonoBehaviour {
 				else if(RobotsManager.instance.activeRobot.GetIsRobotAttached() && !RobotsManager.instance.activeRobot.IsDyingOrAppearing() )
 				{
 					RobotsManager.instance.ReduceHealthOnAttack (totalDamage);
+					totalDamage = 0;
 				}
 			}
 		}
@@ -1098,6 +1105,7 @@ public class Soldier : MonoBehaviour {
 				else if(RobotsManager.instance.activeRobot.GetIsRobotAttached() && !RobotsManager.instance.activeRobot.IsDyingOrAppearing() )
 				{
 					RobotsManager.instance.ReduceHealthOnAttack (totalDamage);
+					totalDamage = 0;
 				}
 			}
 		}
@@ -1152,6 +1160,7 @@ public class Soldier : MonoBehaviour {
 				else if(RobotsManager.instance.activeRobot.GetIsRobotAttached() && !RobotsManager.instance.activeRobot.IsDyingOrAppearing() )
 				{
 					RobotsManager.instance.ReduceHealthOnAttack (totalDamage);
+					totalDamage = 0;
 				}
 			}
 		}

@@ -36,7 +36,7 @@ public class SoldierData {
         return DPS;
     }
 
-    public void SetTIME_PER_ATTACK(int timePerAttack)
+    public void SetTIME_PER_ATTACK(float timePerAttack)
     {
         TIME_PER_ATTACK = timePerAttack;
     }

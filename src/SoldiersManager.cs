@@ -6,6 +6,7 @@ using IronGiant;
 using System.Text;
 using UnityEngine.UI;
 using System.Xml;
+using System.Globalization;
 
 public class SoldiersManager : MonoBehaviour {
 
@@ -912,7 +913,7 @@ public class SoldiersManager : MonoBehaviour {
             soldiersList[(int)id].SetUnlockAtLevel(System.Int32.Parse(soldierElm.SelectSingleNode("UnlockAtLevel").InnerText));
             string di = soldierElm.SelectSingleNode("DI").InnerText;
             soldiersList[(int)id].SetInitialDamage(di);
-            float tpa = float.Parse(soldierElm.SelectSingleNode("TimePerAttack").InnerText);
+            float tpa = float.Parse(soldierElm.SelectSingleNode("TimePerAttack").InnerText, CultureInfo.InvariantCulture);
             soldiersList[(int)id].SetTIME_PER_ATTACK(tpa);
 
             if (id != soldiersList[(int)id].GetId())
@@ -922,56 +923,56 @@ public class SoldiersManager : MonoBehaviour {
         }
 
         XmlNode r1R8 = mainElement.SelectSingleNode("R1R8");
-        arrayR1R8.Add(float.Parse(r1R8.SelectSingleNode("R1").InnerText));
-        arrayR1R8.Add(float.Parse(r1R8.SelectSingleNode("R2").InnerText));
-        arrayR1R8.Add(float.Parse(r1R8.SelectSingleNode("R3").InnerText));
-        arrayR1R8.Add(float.Parse(r1R8.SelectSingleNode("R4").InnerText));
-        arrayR1R8.Add(float.Parse(r1R8.SelectSingleNode("R5").InnerText));
-        arrayR1R8.Add(float.Parse(r1R8.SelectSingleNode("R6").InnerText));
-        arrayR1R8.Add(float.Parse(r1R8.SelectSingleNode("R7").InnerText));
-        arrayR1R8.Add(float.Parse(r1R8.SelectSingleNode("R8").InnerText));
+        arrayR1R8.Add(float.Parse(r1R8.SelectSingleNode("R1").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R8.Add(float.Parse(r1R8.SelectSingleNode("R2").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R8.Add(float.Parse(r1R8.SelectSingleNode("R3").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R8.Add(float.Parse(r1R8.SelectSingleNode("R4").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R8.Add(float.Parse(r1R8.SelectSingleNode("R5").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R8.Add(float.Parse(r1R8.SelectSingleNode("R6").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R8.Add(float.Parse(r1R8.SelectSingleNode("R7").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R8.Add(float.Parse(r1R8.SelectSingleNode("R8").InnerText, CultureInfo.InvariantCulture));
 
         XmlNode r1R7 = mainElement.SelectSingleNode("R1R7");
-        arrayR1R7.Add(float.Parse(r1R7.SelectSingleNode("R1").InnerText));
-        arrayR1R7.Add(float.Parse(r1R7.SelectSingleNode("R2").InnerText));
-        arrayR1R7.Add(float.Parse(r1R7.SelectSingleNode("R3").InnerText));
-        arrayR1R7.Add(float.Parse(r1R7.SelectSingleNode("R4").InnerText));
-        arrayR1R7.Add(float.Parse(r1R7.SelectSingleNode("R5").InnerText));
-        arrayR1R7.Add(float.Parse(r1R7.SelectSingleNode("R6").InnerText));
-        arrayR1R7.Add(float.Parse(r1R7.SelectSingleNode("R7").InnerText));
+        arrayR1R7.Add(float.Parse(r1R7.SelectSingleNode("R1").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R7.Add(float.Parse(r1R7.SelectSingleNode("R2").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R7.Add(float.Parse(r1R7.SelectSingleNode("R3").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R7.Add(float.Parse(r1R7.SelectSingleNode("R4").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R7.Add(float.Parse(r1R7.SelectSingleNode("R5").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R7.Add(float.Parse(r1R7.SelectSingleNode("R6").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R7.Add(float.Parse(r1R7.SelectSingleNode("R7").InnerText, CultureInfo.InvariantCulture));
 
         XmlNode r1R6 = mainElement.SelectSingleNode("R1R6");
-        arrayR1R6.Add(float.Parse(r1R6.SelectSingleNode("R1").InnerText));
-        arrayR1R6.Add(float.Parse(r1R6.SelectSingleNode("R2").InnerText));
-        arrayR1R6.Add(float.Parse(r1R6.SelectSingleNode("R3").InnerText));
-        arrayR1R6.Add(float.Parse(r1R6.SelectSingleNode("R4").InnerText));
-        arrayR1R6.Add(float.Parse(r1R6.SelectSingleNode("R5").InnerText));
-        arrayR1R6.Add(float.Parse(r1R6.SelectSingleNode("R6").InnerText));
+        arrayR1R6.Add(float.Parse(r1R6.SelectSingleNode("R1").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R6.Add(float.Parse(r1R6.SelectSingleNode("R2").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R6.Add(float.Parse(r1R6.SelectSingleNode("R3").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R6.Add(float.Parse(r1R6.SelectSingleNode("R4").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R6.Add(float.Parse(r1R6.SelectSingleNode("R5").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R6.Add(float.Parse(r1R6.SelectSingleNode("R6").InnerText, CultureInfo.InvariantCulture));
 
         XmlNode r1R5 = mainElement.SelectSingleNode("R1R5");
-        arrayR1R5.Add(float.Parse(r1R5.SelectSingleNode("R1").InnerText));
-        arrayR1R5.Add(float.Parse(r1R5.SelectSingleNode("R2").InnerText));
-        arrayR1R5.Add(float.Parse(r1R5.SelectSingleNode("R3").InnerText));
-        arrayR1R5.Add(float.Parse(r1R5.SelectSingleNode("R4").InnerText));
-        arrayR1R5.Add(float.Parse(r1R5.SelectSingleNode("R5").InnerText));
+        arrayR1R5.Add(float.Parse(r1R5.SelectSingleNode("R1").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R5.Add(float.Parse(r1R5.SelectSingleNode("R2").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R5.Add(float.Parse(r1R5.SelectSingleNode("R3").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R5.Add(float.Parse(r1R5.SelectSingleNode("R4").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R5.Add(float.Parse(r1R5.SelectSingleNode("R5").InnerText, CultureInfo.InvariantCulture));
 
         XmlNode r1R4 = mainElement.SelectSingleNode("R1R4");
-        arrayR1R4.Add(float.Parse(r1R4.SelectSingleNode("R1").InnerText));
-        arrayR1R4.Add(float.Parse(r1R4.SelectSingleNode("R2").InnerText));
-        arrayR1R4.Add(float.Parse(r1R4.SelectSingleNode("R3").InnerText));
-        arrayR1R4.Add(float.Parse(r1R4.SelectSingleNode("R4").InnerText));
+        arrayR1R4.Add(float.Parse(r1R4.SelectSingleNode("R1").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R4.Add(float.Parse(r1R4.SelectSingleNode("R2").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R4.Add(float.Parse(r1R4.SelectSingleNode("R3").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R4.Add(float.Parse(r1R4.SelectSingleNode("R4").InnerText, CultureInfo.InvariantCulture));
 
         XmlNode r1R3 = mainElement.SelectSingleNode("R1R3");
-        arrayR1R3.Add(float.Parse(r1R3.SelectSingleNode("R1").InnerText));
-        arrayR1R3.Add(float.Parse(r1R3.SelectSingleNode("R2").InnerText));
-        arrayR1R3.Add(float.Parse(r1R3.SelectSingleNode("R3").InnerText));
+        arrayR1R3.Add(float.Parse(r1R3.SelectSingleNode("R1").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R3.Add(float.Parse(r1R3.SelectSingleNode("R2").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R3.Add(float.Parse(r1R3.SelectSingleNode("R3").InnerText, CultureInfo.InvariantCulture));
 
         XmlNode r1R2 = mainElement.SelectSingleNode("R1R2");
-        arrayR1R2.Add(float.Parse(r1R2.SelectSingleNode("R1").InnerText));
-        arrayR1R2.Add(float.Parse(r1R2.SelectSingleNode("R2").InnerText));
+        arrayR1R2.Add(float.Parse(r1R2.SelectSingleNode("R1").InnerText, CultureInfo.InvariantCulture));
+        arrayR1R2.Add(float.Parse(r1R2.SelectSingleNode("R2").InnerText, CultureInfo.InvariantCulture));
 
         XmlNode r1R1 = mainElement.SelectSingleNode("R1R1");
-        arrayR1R1.Add(float.Parse(r1R1.SelectSingleNode("R1").InnerText));
+        arrayR1R1.Add(float.Parse(r1R1.SelectSingleNode("R1").InnerText, CultureInfo.InvariantCulture));
 
         for (int i = 0; i < 100; i++)
         {
@@ -994,7 +995,7 @@ public class SoldiersManager : MonoBehaviour {
         List<SoldiersManager.SOLDIER_ID> candSoldiers = new List<SoldiersManager.SOLDIER_ID>();
         for (int i = 0; i < soldiersList.Count; i++)
         {
-            if (soldiersList[i].GetHealthInPercent() <= 50f && !soldiersList[i].IsThisSoldierDead())
+            if (soldiersList[i].IsHired() && soldiersList[i].GetHealthInPercent() <= 50f && !soldiersList[i].IsThisSoldierDead())
             {
                 candSoldiers.Add(soldiersList[i].GetId());
             }

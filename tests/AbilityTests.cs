@@ -59,8 +59,11 @@ namespace Tests
 			Assert.Equal("10K", Play.Find("empBoltCurrentCost").GetComponent<UnityEngine.UI.Text>().text);
 			play.Do("wait 1.5");
 			Assert.Equal(health, Saved.RobotHealth());
+			// The active time is over before the bolt's hit ends: the ability cools down from then on
+			play.Do("wait 0.15");
+			Assert.Equal(AbilityManager.ABILITY_STATE.COOLING_DOWN, Ability_EMPBolt.instance.state);
 
-			play.Do("wait 1");
+			play.Do("wait 0.85");
 			Assert.Equal(AbilityManager.ABILITY_STATE.COOLING_DOWN, Ability_EMPBolt.instance.state);
 			Assert.Contains("empText: 00:29:5", play.Screen());
 			play.Do("wait 4");
@@ -142,6 +145,7 @@ namespace Tests
 			play.Do("wait 0.6", "press AbilityGodModeMenuButton ButtonPointerUp");
 			Assert.True(Play.Find("SoldierHiringScreen").activeSelf);
 			Assert.Equal(MenuController.SolidersOrAbilitiesList.ABILITIES_LIST, MenuController.instance.solidersOrAbilitiesList);
+			Assert.Equal(105, Ability_GodMode.instance.nextLevelTapDamagePercentIncrement);
 
 			play.Do("press Ability_Chocolate Ability_Chocolate_PointerDown", "press Ability_Chocolate Ability_Chocolate_PointerUp",
 				"press Ability_ArtillaryStrike Ability_ArtillaryStrike_PointerDown", "press Ability_ArtillaryStrike Ability_ArtillaryStrike_PointerUp",
@@ -150,6 +154,8 @@ namespace Tests
 			// Gold Rush 500 (+10% of it next), Artillery 520, Space Ridge 1040, God Mode 1100
 			Assert.Equal(new BigInteger(100000 - 500 - 520 - 1040 - 1100), Saved.Iron());
 			string screen = play.Screen();
+			Assert.Equal(110, Ability_GodMode.instance.nextLevelTapDamagePercentIncrement);
+			Assert.Equal(60, Ability_GodMode.instance.nextLevelCriticalTapDamagePercentIncrement);
 			foreach (string shown in new[] { "level_Chocolate: 2", "level_Artillary: 2", "level_FastForward: 2", "level_GodMode: 2", "level_EMPBolt: 1",
 				"abilityChocolate_val2_Val: 11%", "nextLevelCost_Chocolate: 550", "abilityArtillary_val1_Val: +12 Sec", "nextLevelCost_Artillary: 540",
 				"abilityFastForward_val1_Val: 3", "nextLevelCost_SpaceRidge: 1.08K", "abilityGodMode_val2_Val: 105%", "nextLevelCost_GodMode: 1.21K" })
@@ -158,6 +164,25 @@ namespace Tests
 			// Held down, the button upgrades again and again
 			play.Do("press Ability_Chocolate Ability_Chocolate_PointerDown", "wait 1", "press Ability_Chocolate Ability_Chocolate_PointerUp");
 			Assert.True(Ability_Chocolate.instance.GetCurrentLevel() > 3);
+			play.NoErrors();
+		}
+
+		[Fact]
+		public void AButtonLetGoWhileTheTutorialLocksTheScreenUpgradesNothingLater()
+		{
+			var play = Saved.Start(("CURRENT_FTUE_STATE", (int)FTUEManager.FTUE_STATE.FTUE_UPGRADE_LEADER), ("PLAYER_LEVEL", 20), ("TOTAL_COINS", "100000"));
+			Assert.True(FTUEManager.instance.IsScreenLocked());
+			play.Do("press Ability_Chocolate Ability_Chocolate_PointerDown", "press Ability_Chocolate Ability_Chocolate_PointerUp",
+				"press Ability_ArtillaryStrike Ability_ArtillaryStrike_PointerDown", "press Ability_ArtillaryStrike Ability_ArtillaryStrike_PointerUp",
+				"press Ability_SpaceRidge Ability_SpaceRidge_PointerDown", "press Ability_SpaceRidge Ability_SpaceRidge_PointerUp",
+				"press Ability_GodMode Activity_GodMode_PointerDown", "press Ability_GodMode Activity_GodMode_PointerUp");
+			// The step done, the screen unlocks
+			play.Do("press MenuController ShowUpgradeMenu", "press Card_Leader UpgradeButtonPointerDown", "press Card_Leader UpgradeButtonPointerUp",
+				"press MenuController SoldierHireingMenu_CancelPressed", "wait 2");
+			Assert.False(FTUEManager.instance.IsScreenLocked());
+			Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { Ability_Chocolate.instance.GetCurrentLevel(), Ability_ArtillaryStrike.instance.GetCurrentLevel(),
+				Ability_SpaceRidge.instance.GetCurrentLevel(), Ability_GodMode.instance.GetCurrentLevel() });
+			Assert.Equal(new BigInteger(100000 - 30), Saved.Iron());
 			play.NoErrors();
 		}
 

@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.IO;
+using IronGiant;
 using UnityEngine;
 using Xunit;
 
@@ -77,6 +79,44 @@ namespace Tests
 			play.Do("wait 8");
 			Assert.True(PlayerPrefs.GetInt("TOTAL_ROBOTS_KILLED") > 0);
 			Assert.Equal("0", AchievementsManager.instance.GetTotalTapCounter().ToString());
+			play.NoErrors();
+		}
+
+		[Fact]
+		public void ASoldiersBurstDealsItsDamageOnce()
+		{
+			// The SMG's burst ends by 4.4 s, the next begins at 6 s
+			var play = Saved.Start(20, "0", () => {
+				PlayerPrefs.SetString("CURRENT_LEVEL_MINION_HP", "100000");
+				PlayerPrefs.SetString("SLOT_0OccupiedBy", "FEMALE_SMG");
+			});
+			play.Do("wait 5");
+			Assert.Equal(new BigInteger(100000) - SoldiersManager.instance.soldiersList[0].GetCurrentTapDamageBigInteger(), Saved.RobotHealth());
+			play.NoErrors();
+		}
+
+		[Fact]
+		public void OnADeviceThatWritesDecimalsWithACommaTheDataReadsTheSame()
+		{
+			var play = Saved.Start(("TOTAL_COINS", "1000"), ("SLOT_0OccupiedBy", "FEMALE_SMG"), ("ROBOT_SEQUENCE_INDEX", 8), ("TAP_DAMAGE", "100000"));
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				// The upgrade's cost and damage steps (1.10 and 1.08), and the next level's HP and rewards
+				play.Do("tap Soldier_FEMALE_SMG", "press Card_FEMALE_SMG UpgradeButtonPointerDown", "press Card_FEMALE_SMG UpgradeButtonPointerUp",
+					"press MenuController SoldierHireingMenu_CancelPressed", "wait 1", "tap", "wait 2");
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+			}
+			Soldier smg = SoldiersManager.instance.soldiersList[0];
+			Assert.Equal(2, smg.GetCurrentLevel());
+			Assert.Equal("60", smg.GetNextLevelUpgradeCost().ToString());
+			Assert.Equal("129", smg.GetCurrentTapDamageBigInteger().ToString());
+			Assert.Equal(2, Player.instance.GetPlayerLevel());
+			Assert.Equal("150", RobotsManager.instance.GetMinionHPForCurrentLevel().ToString());
+			Assert.Equal("11", RobotsManager.instance.GetMinionKillRewardForCurrentLevel().ToString());
 			play.NoErrors();
 		}
 

@@ -147,7 +147,9 @@ namespace Tests
 		public void AWoundedSoldierIsHealedByWatchingAnAd()
 		{
 			UnityEngine.Random.InitState(3);
-			var play = Saved.Start(("SLOT_0OccupiedBy", "FEMALE_SMG"), ("HEALTH_FEMALE_SMG", 4f));
+			// Of the wounded soldiers, only the hired one is healed
+			var play = Saved.Start(("SLOT_0OccupiedBy", "FEMALE_SMG"), ("HEALTH_FEMALE_SMG", 4f),
+				("HEALTH_MALE_HUNTING_RIFLE", 2f), ("HEALTH_MALE_SNIPER", 2f), ("HEALTH_MALE_ASSAULT_RIFLE", 2f));
 			play.Do("wait 61");
 			Assert.True(Play.Find("SoldiersHealthBoostButton").activeSelf);
 			play.Do("press SoldiersHealthBoostButton ShowAdToRefillHealthOfSoldiers");
