@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using BigNumbers;
 using IronGiant;
@@ -91,7 +92,7 @@ public class Achievement : MonoBehaviour
                         DisableClaimButton();
                         BigNumber left = new BigNumber(AchievementsManager.instance.GetTotalRobotsKillCounter().ToString());
                         BigNumber right = new BigNumber(mainNumbersBigIntegers[GetLevel()].ToString());                   
-                        float normalizedValue = (float)Convert.ToDecimal((left * right.Pow(-1)).ToFullString());
+                        float normalizedValue = (float)Convert.ToDecimal((left * right.Pow(-1)).ToFullString(), CultureInfo.InvariantCulture);
                         progressFillBar.rectTransform.localScale = new Vector3(normalizedValue, progressFillBar.rectTransform.localScale.y, progressFillBar.rectTransform.localScale.z);
                     }
                 }
@@ -144,7 +145,7 @@ public class Achievement : MonoBehaviour
                         DisableClaimButton();
                         BigNumber left = new BigNumber(GeneralManager.instance.GetTotalIronBigInteger().ToString());
                         BigNumber right = new BigNumber(mainNumbersBigIntegers[GetLevel()].ToString());
-                        float normalizedValue = (float)Convert.ToDecimal((left * right.Pow(-1)).ToFullString());
+                        float normalizedValue = (float)Convert.ToDecimal((left * right.Pow(-1)).ToFullString(), CultureInfo.InvariantCulture);
                         progressFillBar.rectTransform.localScale = new Vector3(normalizedValue, progressFillBar.rectTransform.localScale.y, progressFillBar.rectTransform.localScale.z);
                     }
                 }
@@ -198,7 +199,7 @@ public class Achievement : MonoBehaviour
                         DisableClaimButton();
                         BigNumber left = new BigNumber(Player.instance.GetPlayerLevel().ToString());
                         BigNumber right = new BigNumber(mainNumbersBigIntegers[GetLevel()].ToString());
-                        float normalizedValue = (float)Convert.ToDecimal((left * right.Pow(-1)).ToFullString());
+                        float normalizedValue = (float)Convert.ToDecimal((left * right.Pow(-1)).ToFullString(), CultureInfo.InvariantCulture);
                         progressFillBar.rectTransform.localScale = new Vector3(normalizedValue, progressFillBar.rectTransform.localScale.y, progressFillBar.rectTransform.localScale.z);
                     }
                 }
@@ -251,7 +252,7 @@ public class Achievement : MonoBehaviour
                         DisableClaimButton();
                         BigNumber left = new BigNumber(Leader.instance.GetCurrentTapDamageString());
                         BigNumber right = new BigNumber(mainNumbersBigIntegers[GetLevel()].ToString());
-                        float normalizedValue = (float)Convert.ToDecimal((left * right.Pow(-1)).ToFullString());
+                        float normalizedValue = (float)Convert.ToDecimal((left * right.Pow(-1)).ToFullString(), CultureInfo.InvariantCulture);
                         progressFillBar.rectTransform.localScale = new Vector3(normalizedValue, progressFillBar.rectTransform.localScale.y, progressFillBar.rectTransform.localScale.z);
                     }
                 }
@@ -294,7 +295,7 @@ public class Achievement : MonoBehaviour
                     progressBarText.text = sb.ToString();
                     rewardAmountText.text = GeneralManager.instance.ConvertBigIntegerToString(rewards[GetLevel()]);
 
-                    if (mainNumbersBigIntegers[GetLevel()] < SoldiersManager.instance.GetSoldiersTotalDPS())
+                    if (mainNumbersBigIntegers[GetLevel()] <= SoldiersManager.instance.GetSoldiersTotalDPS())
                     {
                         isReadyForClaim = true;
                         EnableClaimButton();
@@ -305,7 +306,7 @@ public class Achievement : MonoBehaviour
                         DisableClaimButton();
                         BigNumber left = new BigNumber(SoldiersManager.instance.GetSoldiersTotalDPS().ToString());
                         BigNumber right = new BigNumber(mainNumbersBigIntegers[GetLevel()].ToString());
-                        float normalizedValue = (float)Convert.ToDecimal((left * right.Pow(-1)).ToFullString());
+                        float normalizedValue = (float)Convert.ToDecimal((left * right.Pow(-1)).ToFullString(), CultureInfo.InvariantCulture);
                         progressFillBar.rectTransform.localScale = new Vector3(normalizedValue, progressFillBar.rectTransform.localScale.y, progressFillBar.rectTransform.localScale.z);
                     }
                 }
@@ -358,7 +359,7 @@ public class Achievement : MonoBehaviour
                         DisableClaimButton();
                         BigNumber left = new BigNumber(AchievementsManager.instance.GetTotalMegaBossKillCounter().ToString());
                         BigNumber right = new BigNumber(mainNumbersBigIntegers[GetLevel()].ToString());
-                        float normalizedValue = (float)Convert.ToDecimal((left * right.Pow(-1)).ToFullString());
+                        float normalizedValue = (float)Convert.ToDecimal((left * right.Pow(-1)).ToFullString(), CultureInfo.InvariantCulture);
                         progressFillBar.rectTransform.localScale = new Vector3(normalizedValue, progressFillBar.rectTransform.localScale.y, progressFillBar.rectTransform.localScale.z);
                     }
                 }
@@ -412,7 +413,7 @@ public class Achievement : MonoBehaviour
                         DisableClaimButton();
                         BigNumber left = new BigNumber(AchievementsManager.instance.GetTotalTapCounter().ToString());
                         BigNumber right = new BigNumber(mainNumbersBigIntegers[GetLevel()].ToString());                     
-                        float normalizedValue = (float)Convert.ToDecimal((left * right.Pow(-1)).ToFullString());
+                        float normalizedValue = (float)Convert.ToDecimal((left * right.Pow(-1)).ToFullString(), CultureInfo.InvariantCulture);
                         progressFillBar.rectTransform.localScale = new Vector3(normalizedValue, progressFillBar.rectTransform.localScale.y, progressFillBar.rectTransform.localScale.z);
                     }
                 }
@@ -465,7 +466,7 @@ public class Achievement : MonoBehaviour
                         DisableClaimButton();
                         BigNumber left = new BigNumber(AchievementsManager.instance.GetTotalChocolateUsedCount().ToString());
                         BigNumber right = new BigNumber(mainNumbersBigIntegers[GetLevel()].ToString());
-                        float normalizedValue = (float)Convert.ToDecimal((left * right.Pow(-1)).ToFullString());
+                        float normalizedValue = (float)Convert.ToDecimal((left * right.Pow(-1)).ToFullString(), CultureInfo.InvariantCulture);
                         progressFillBar.rectTransform.localScale = new Vector3(normalizedValue, progressFillBar.rectTransform.localScale.y, progressFillBar.rectTransform.localScale.z);
                     }
                 }
@@ -519,7 +520,7 @@ public class Achievement : MonoBehaviour
                         DisableClaimButton();
                         BigNumber left = new BigNumber(AchievementsManager.instance.GetSoldiersUpgradeCount().ToString());
                         BigNumber right = new BigNumber(mainNumbersBigIntegers[GetLevel()].ToString());
-                        float normalizedValue = (float)Convert.ToDecimal((left * right.Pow(-1)).ToFullString());
+                        float normalizedValue = (float)Convert.ToDecimal((left * right.Pow(-1)).ToFullString(), CultureInfo.InvariantCulture);
                         progressFillBar.rectTransform.localScale = new Vector3(normalizedValue, progressFillBar.rectTransform.localScale.y, progressFillBar.rectTransform.localScale.z);
                     }
                 }
@@ -586,7 +587,7 @@ public class Achievement : MonoBehaviour
             case AchievementsManager.ACHIEVEMENT_ID.COLLECT_XX_IRON:
                 if (GetNotificationCounter() < 5)
                 {
-                    if (mainNumbersBigIntegers[GetNotificationCounter()] < GeneralManager.instance.GetTotalIronBigInteger())
+                    if (mainNumbersBigIntegers[GetNotificationCounter()] <= GeneralManager.instance.GetTotalIronBigInteger())
                     {
                         sb.Remove(0, sb.Length);
                         sb.Append("Collect ");
@@ -604,7 +605,7 @@ public class Achievement : MonoBehaviour
             case AchievementsManager.ACHIEVEMENT_ID.REACH_XX_LEADER_LEVEL:
                 if (GetNotificationCounter() < 5)
                 {
-                    if (mainNumbersBigIntegers[GetNotificationCounter()] < Player.instance.GetPlayerLevel())
+                    if (mainNumbersBigIntegers[GetNotificationCounter()] <= Player.instance.GetPlayerLevel())
                     {
                         sb.Remove(0, sb.Length);
                         sb.Append("Reach ");
@@ -622,7 +623,7 @@ public class Achievement : MonoBehaviour
             case AchievementsManager.ACHIEVEMENT_ID.REACH_XX_TAP_DAMAGE:
                 if (GetNotificationCounter() < 5)
                 {
-                    if (mainNumbersBigIntegers[GetNotificationCounter()] < Leader.instance.GetCurrentTapDamageBigInteger())
+                    if (mainNumbersBigIntegers[GetNotificationCounter()] <= Leader.instance.GetCurrentTapDamageBigInteger())
                     {
                         sb.Remove(0, sb.Length);
                         sb.Append("Reach ");
@@ -640,7 +641,7 @@ public class Achievement : MonoBehaviour
             case AchievementsManager.ACHIEVEMENT_ID.REACH_XX_SOLDIER_DPS:
                 if (GetNotificationCounter() < 5)
                 {
-                    if (mainNumbersBigIntegers[GetNotificationCounter()] < SoldiersManager.instance.GetSoldiersTotalDPS())
+                    if (mainNumbersBigIntegers[GetNotificationCounter()] <= SoldiersManager.instance.GetSoldiersTotalDPS())
                     {
                         sb.Remove(0, sb.Length);
                         sb.Append("Reach ");

@@ -473,6 +473,7 @@ public class AchievementsManager : MonoBehaviour {
 	}
 
 	public void SetTotalTapCounter(string str){
+		totalTapCounter = new BigInteger (str);
 		PlayerPrefs.SetString ("TOTAL_TAP_COUNTER", str);
 	}
 

@@ -18,6 +18,8 @@ public class ApplyDownloadedSaveBox : MonoBehaviour
 
     void OnEnable()
     {
+        timer = 0f;
+        isDone = false;
         yesButtonOverlay.gameObject.SetActive(true);
         noButtonOverlay.gameObject.SetActive(true);
     }

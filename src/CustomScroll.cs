@@ -2,13 +2,13 @@ using UnityEngine;
 using System.Collections.Generic;
 
 public class CustomScroll : MonoBehaviour {
-	float movementFactor = Screen.height/25f;
+	float movementFactor;
 	float movementSum;
 	Vector3 firstPos;
 	Vector3 lastPos;
 	float dragDistance;
 	Vector3 prevPos; 
-	float scrollInOneSwipe =  Screen.height*2f/3f ;
+	float scrollInOneSwipe;
 	public RectTransform[] items;
 	private List<RectTransform> activeItems = new List<RectTransform>();
 
@@ -25,6 +25,8 @@ public class CustomScroll : MonoBehaviour {
 
 	List<Vector3> touchPositions = new List<Vector3>();
 	void Awake(){
+		movementFactor = Screen.height/25f;
+		scrollInOneSwipe =  Screen.height*2f/3f ;
 		TOTAL_AVAILABLE_HEIGHT = GetComponent<RectTransform> ().rect.height;
 		ITEM_HEIGHT = items [0].GetComponent<RectTransform> ().rect.height;
 		TOP_LIMIT_Y = (TOTAL_AVAILABLE_HEIGHT/2 - ITEM_HEIGHT/2);
@@ -90,8 +92,8 @@ public class CustomScroll : MonoBehaviour {
 						movementDir = MOVEMENT_DIR.MOVEMENT_DOWN;
 						movementFactor = Screen.height/25f;
 					}
-					touchPositions.Clear ();
 				}
+				touchPositions.Clear ();
 			} 
 		}
 

@@ -52,7 +52,7 @@ public class NoticeAnimation : MonoBehaviour
 
     void OnDisable()
     {
-        StopCoroutine(Animate());
+        StopAllCoroutines();
     }
 
     IEnumerator Animate()

@@ -31,6 +31,7 @@ public class NotificationAnim : MonoBehaviour
 
 	public void ShowAnim(string mess)
 	{
+		StopAllCoroutines ();
 		isActive = true;
 		transform.SetAsLastSibling ();
 		message.text = mess;

@@ -223,7 +223,7 @@ public class OffersManager : MonoBehaviour {
 
 		if (list.Count > 0) 
 		{
-			return list [UnityEngine.Random.Range (0, list.Count-1)].GetId ();
+			return list [UnityEngine.Random.Range (0, list.Count)].GetId ();
 		} else 
 		{
 			return SoldiersManager.SOLDIER_ID.NONE;
@@ -553,22 +553,22 @@ public class OffersManager : MonoBehaviour {
 
 
 
-        // Order sets priority: heavy, then medium, then light. Returning on the first success
-        // leaves rewardedSoldierId matching currentApplicableOffer; if all fail, rewardedSoldierId
-        // ends as NONE from the light check.
+        // Order sets priority: heavy, then light (three or more candidates), then medium. Returning
+        // on the first success leaves rewardedSoldierId matching currentApplicableOffer; if all fail,
+        // rewardedSoldierId ends as NONE from the medium check.
         if(IsHeavyValuePackApplicable())
         {
             currentApplicableOffer = APPLICABLE_OFFER.HEAVY_OFFER;
             return true;
         } else
-        if(IsMediumValuePackApplicable())
-        {
-            currentApplicableOffer = APPLICABLE_OFFER.MEDIUM_OFFER;
-            return true;
-        } else
         if(IsLightValuePackApplicable())
         {
             currentApplicableOffer =APPLICABLE_OFFER.LIGHT_OFFER;
+            return true;
+        } else
+        if(IsMediumValuePackApplicable())
+        {
+            currentApplicableOffer = APPLICABLE_OFFER.MEDIUM_OFFER;
             return true;
         } else
         {

@@ -175,7 +175,7 @@ public class RateUsManager : MonoBehaviour
         {
             if (rateUsPanel != null && gameLikedPanel != null)
             {
-                if (rateUsPanel.activeSelf == false || gameLikedPanel.activeSelf == false)
+                if (rateUsPanel.activeSelf == false && gameLikedPanel.activeSelf == false)
                 {
                     numOfMinsElapsed = numOfMinsElapsed + 1;
                     elapsedTime = 0;

@@ -16,15 +16,25 @@ public class RightSideButtonsManager : MonoBehaviour
         instance = this;
     }
 
+    // A released button leaves its place empty (null), so the others keep theirs and the next button takes it
     public Vector3 GetPositionOfIndex(GameObject go)
     {
-        buttons.Add(go);
+        if (!buttons.Contains(go))
+        {
+            int free = buttons.IndexOf(null);
+            if (free < 0)
+                buttons.Add(go);
+            else
+                buttons[free] = go;
+        }
         int index = buttons.IndexOf(go);
         return rightButtonsList[index].rectTransform.position;
     }
 
     public void ReleasePositionOfIndex(GameObject go)
     {
-        buttons.Remove(go);
+        int index = buttons.IndexOf(go);
+        if (index >= 0)
+            buttons[index] = null;
     }
 }

@@ -349,14 +349,14 @@ public class StoreManager : MonoBehaviour, IStoreListener
         int sequenceIndex = RobotsManager.instance.GetRobotSequenceIndex();
         if (sequenceIndex >= 0)
         {
-            for (int i = 0; i < RobotsManager.instance.robotsSequence.Length; i++)
+            for (int i = sequenceIndex; i < RobotsManager.instance.robotsSequence.Length; i++)
             {
-                if (RobotsManager.instance.robotsSequence[sequenceIndex] == RobotsManager.ROBOT_TYPE.BOSS)
+                if (RobotsManager.instance.robotsSequence[i] == RobotsManager.ROBOT_TYPE.BOSS)
                 {
                     bossGold = RobotsManager.instance.GetBossKillRewardForCurrentLevel();
                     break;
                 }
-                else if (RobotsManager.instance.robotsSequence[sequenceIndex] == RobotsManager.ROBOT_TYPE.MEGA_BOSS)
+                else if (RobotsManager.instance.robotsSequence[i] == RobotsManager.ROBOT_TYPE.MEGA_BOSS)
                 {
                     megaBossGold = RobotsManager.instance.GetMegaBossKillRewardForCurrentLevel();
                     break;

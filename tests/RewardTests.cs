@@ -176,6 +176,22 @@ namespace Tests
 			play.NoErrors();
 		}
 
+		[Fact]
+		public void ATierReachedExactlyIsAnnouncedAndClaimable()
+		{
+			// Leader level 10 and soldier DPS 100 (300 damage every 3 seconds): both first tiers exactly
+			var play = Saved.Start(10, "0", () => {
+				PlayerPrefs.SetString("SLOT_0OccupiedBy", "FEMALE_SMG");
+				PlayerPrefs.SetString("SOLDIER_DAMAGEFEMALE_SMG", "300");
+			});
+			play.Do("wait 6");
+			Assert.Equal(2, PlayerPrefs.GetInt("COUNT_FOR_ACHIEVEMENTS_ICON"));
+			play.Do("press MenuController ShowAchievementsMenu");
+			Assert.Contains("achReachXXSoldierDPS/progressBarText: 100/100", play.Screen());
+			Assert.False(AchievementsManager.instance.achReachXXSoldierDPS.claimButtonOverlay.gameObject.activeSelf);
+			play.NoErrors();
+		}
+
 		static int achievementLevel(string id)
 		{
 			return PlayerPrefs.GetInt("Level_" + id, 0);

@@ -62,11 +62,12 @@ namespace Tests
 			play.NoErrors();
 		}
 
-		/// <summary>A level-8 player with a soldier of level 5 in SLOT_2, Artillery at level 3 and 40 robots killed,
+		/// <summary>A level-8 player with a soldier of level 5 in SLOT_2, Artillery at level 3, 40 robots killed and 3 taps,
 		/// whose progress went to the cloud; then a new start on another device: no local progress, that cloud save.</summary>
 		static Play NewStartWithCloudSave()
 		{
 			var play = Play.Named();
+			play.Do("wait 2", "tap", "tap", "tap");
 			PlayerPrefs.SetInt("PLAYER_LEVEL", 8);
 			PlayerPrefs.SetString("SLOT_2OccupiedBy", "FEMALE_SMG");
 			PlayerPrefs.SetInt("SOLDIER_LEVEL_FEMALE_SMG", 5);
@@ -76,6 +77,8 @@ namespace Tests
 			play.game.Quit();
 			string device = Directory.CreateTempSubdirectory("game").FullName;
 			File.Copy(Path.Combine(play.folder, "cloud_SavedGame.txt"), Path.Combine(device, "cloud_SavedGame.txt"));
+			// A new process there: AchievementsManager has no instance until its Start
+			AchievementsManager.instance = null;
 			return new Play(device);
 		}
 
@@ -109,6 +112,7 @@ namespace Tests
 			Assert.Equal(5, SoldiersManager.instance.soldiersList[(int)SoldiersManager.SOLDIER_ID.FEMALE_SMG].GetCurrentLevel());
 			Assert.Equal(3, Ability_ArtillaryStrike.instance.GetCurrentLevel());
 			Assert.Equal(40, PlayerPrefs.GetInt("TOTAL_ROBOTS_KILLED"));
+			Assert.Equal("3", AchievementsManager.instance.GetTotalTapCounter().ToString());
 
 			play.Do("type inputField Ann", "press MenuController NameEnterScreenOKPressed");
 			play = play.Restart();

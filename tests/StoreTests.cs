@@ -9,7 +9,7 @@ namespace Tests
 	/// <summary>The store and the offers (issue 7). The billing stand-in answers unpaid unless a test switches it.</summary>
 	public class StoreTests
 	{
-		/// <summary>A player at level 8, past the tutorial, with no iron (level gold 90: 9 minions of 10).</summary>
+		/// <summary>A player at level 8, past the tutorial, with no iron (level gold 240: 9 minions of 10 and the boss's 150).</summary>
 		static Play Veteran()
 		{
 			var play = Play.Named();
@@ -40,8 +40,8 @@ namespace Tests
 			string screen = play.Screen();
 			Assert.Contains("StorePanel/iap_CoinPack1_Title: irongiants.coinpack0", screen);
 			Assert.Contains("StorePanel/iap_CoinPack7_Cost: $6.99", screen);
-			Assert.Contains("StorePanel/iap_CoinPack1_RewardDes: 900", screen);
-			Assert.Contains("StorePanel/iap_CoinPack7_RewardDes: 90K", screen);
+			Assert.Contains("StorePanel/iap_CoinPack1_RewardDes: 2.4K", screen);
+			Assert.Contains("StorePanel/iap_CoinPack7_RewardDes: 240K", screen);
 
 			play.Do("press StoreManager IAP_CoinPack1_Pressed", "wait 1", "press StoreManager IAP_CoinPack7_Pressed", "wait 1");
 			Assert.Equal(2, GameAnalytics.events.FindAll(e => e == "design:IAP_Purchase_Status:PurchaseFailed").Count);
@@ -59,9 +59,9 @@ namespace Tests
 			Paid(() =>
 			{
 				play.Do("press MenuController ShowStoreScreen", "press StoreManager IAP_CoinPack1_Pressed", "press StoreManager IAP_CoinPack2_Pressed", "wait 1");
-				Assert.Contains("iron: 1.8K", play.Screen());
+				Assert.Contains("iron: 4.8K", play.Screen());
 				play.Do("press StoreManager IAP_CoinPack2_Pressed", "wait 1");
-				Assert.Contains("iron: 6.3K", play.Screen());
+				Assert.Contains("iron: 16.8K", play.Screen());
 			});
 			play.NoErrors();
 		}
@@ -99,7 +99,7 @@ namespace Tests
 			Assert.Contains("heavyValuePack/heavyOfferPackHeadingText: Heavy Pack", screen);
 			Assert.Contains("heavyValuePack/heavyOfferPackDesText: The biggest pack", screen);
 			Assert.Contains("heavyValuePack/soldierTitle_Heavy: " + SoldiersManager.instance.soldiersList[(int)soldier].GetTitle(), screen);
-			Assert.Contains("heavyValuePack/coinPackText_Heavy: 90K", screen);
+			Assert.Contains("heavyValuePack/coinPackText_Heavy: 240K", screen);
 			Assert.Contains("heavyValuePack/goldRushCount_Heavy: 10", screen);
 			Assert.Contains("heavyValuePack/costText_Heavy: $9.99", screen);
 
@@ -111,10 +111,20 @@ namespace Tests
 			Assert.DoesNotContain("heavyValuePack", play.Screen());
 			Assert.False(Play.Find("offersButton").activeSelf);
 			Assert.Equal(soldier, SlotManager.instance.slotList[5].GetAssociatedSoldierId());
-			Assert.Contains("iron: 90K", play.Screen());
-			Assert.Contains("90K Coins Added", play.Screen());
+			Assert.Contains("iron: 240K", play.Screen());
+			Assert.Contains("240K Coins Added", play.Screen());
 			Assert.Equal(13, PlayerPrefs.GetInt("CHOCOLATE_COUNT"));
 			Assert.True(PlayerPrefs.HasKey("LAST_OFFER_PURCHASE_TIME"));
+			play.NoErrors();
+		}
+
+		[Fact]
+		public void WithEverySoldierUnlockedAndThreeToHireTheLightPackIsOffered()
+		{
+			var play = Saved.Start(45, "0");
+			Assert.True(Play.Find("offersButton").activeInHierarchy);
+			play.Do("press OffersManager ShowApplableOffer");
+			Assert.Contains("lightValuePack/lightOfferPackHeadingText: Light Pack", play.Screen());
 			play.NoErrors();
 		}
 
