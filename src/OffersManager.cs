@@ -553,22 +553,22 @@ public class OffersManager : MonoBehaviour {
 
 
 
-        // Order sets priority: heavy, then light (three or more candidates), then medium. Returning
-        // on the first success leaves rewardedSoldierId matching currentApplicableOffer; if all fail,
-        // rewardedSoldierId ends as NONE from the medium check.
+        // Order sets priority: heavy, then medium, then light. Returning on the first success
+        // leaves rewardedSoldierId matching currentApplicableOffer; if all fail, rewardedSoldierId
+        // ends as NONE from the light check.
         if(IsHeavyValuePackApplicable())
         {
             currentApplicableOffer = APPLICABLE_OFFER.HEAVY_OFFER;
             return true;
         } else
-        if(IsLightValuePackApplicable())
-        {
-            currentApplicableOffer =APPLICABLE_OFFER.LIGHT_OFFER;
-            return true;
-        } else
         if(IsMediumValuePackApplicable())
         {
             currentApplicableOffer = APPLICABLE_OFFER.MEDIUM_OFFER;
+            return true;
+        } else
+        if(IsLightValuePackApplicable())
+        {
+            currentApplicableOffer =APPLICABLE_OFFER.LIGHT_OFFER;
             return true;
         } else
         {

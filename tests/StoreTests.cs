@@ -119,12 +119,12 @@ namespace Tests
 		}
 
 		[Fact]
-		public void WithEverySoldierUnlockedAndThreeToHireTheLightPackIsOffered()
+		public void WithEverySoldierUnlockedAndThreeToHireTheMediumPackIsOffered()
 		{
 			var play = Saved.Start(45, "0");
 			Assert.True(Play.Find("offersButton").activeInHierarchy);
 			play.Do("press OffersManager ShowApplableOffer");
-			Assert.Contains("lightValuePack/lightOfferPackHeadingText: Light Pack", play.Screen());
+			Assert.Contains("mediumValuePack/mediumOfferPackHeadingText: Medium Pack", play.Screen());
 			play.NoErrors();
 		}
 
