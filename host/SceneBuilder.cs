@@ -17,12 +17,12 @@ public static class SceneBuilder
 {
 	static readonly Assembly game = typeof(MenuController).Assembly;
 
-	// Active at scene start, outside SplashScreen.main (design.md).
+	// Active at scene start, outside SplashScreen.main.
 	static readonly Type[] startObjects = { typeof(GeneralManager), typeof(GPGSManager), typeof(AnalyticsManager), typeof(SoundManager),
 		typeof(OneSignalManager), typeof(RateUsManager), typeof(AdsManager), typeof(F3DFXController), typeof(F3DMissileLauncher),
 		typeof(F3DAudioController), typeof(StoryManager), typeof(LocalNotificationsIOS), typeof(SplashScreen) };
 
-	// Under main, made first so that their Awake runs before the others' (jobs.md §1).
+	// Under main, made first so that their Awake runs before the others'.
 	static readonly Type[] firstObjects = { typeof(GameManager), typeof(Player), typeof(SlotManager), typeof(LeftSideButtonsManager),
 		typeof(RightSideButtonsManager), typeof(FTUEManager), typeof(Leader), typeof(GenericNotification) };
 

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>The five abilities: use, upgrade, more Gold Rush, cut cooldowns (issue 5).</summary>
+	/// <summary>The five abilities: use, upgrade, more Gold Rush, cut cooldowns.</summary>
 	public class AbilityTests
 	{
 		[Fact]

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>The fight: taps, the squad's fire, kills and rewards, bosses, levels, the leader's upgrade, coming back (issue 3).</summary>
+	/// <summary>The fight: taps, the squad's fire, kills and rewards, bosses, levels, the leader's upgrade, coming back.</summary>
 	public class FightTests
 	{
 		static string Health(Play play)

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>The drone, daily quests, achievements, the offline bonus, the 3-hour boost, rate us (issue 6).</summary>
+	/// <summary>The drone, daily quests, achievements, the offline bonus, the 3-hour boost, rate us.</summary>
 	public class RewardTests
 	{
 		// A game whose randomness the seed fixes, with the drone tapped once it flies in

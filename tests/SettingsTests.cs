@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>Settings, the back key and exit, the cloud save, push tags and analytics (issue 8).</summary>
+	/// <summary>Settings, the back key and exit, the cloud save, push tags and analytics.</summary>
 	public class SettingsTests
 	{
 		[Fact]

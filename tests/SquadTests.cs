@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>The squad and the tutorial: barracks, hire, upgrade, dismiss, revive, heal, slots, FTUE (issue 4).</summary>
+	/// <summary>The squad and the tutorial: barracks, hire, upgrade, dismiss, revive, heal, slots, FTUE.</summary>
 	public class SquadTests
 	{
 		static Soldier Smg { get { return SoldiersManager.instance.soldiersList[0]; } }

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>The start, the version prompt and the player's name (issue 2).</summary>
+	/// <summary>The start, the version prompt and the player's name.</summary>
 	public class StartTests
 	{
 		[Fact]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>The store and the offers (issue 7). The billing stand-in answers unpaid unless a test switches it.</summary>
+	/// <summary>The store and the offers. The billing stand-in answers unpaid unless a test switches it.</summary>
 	public class StoreTests
 	{
 		/// <summary>A player at level 8, past the tutorial, with no iron (level gold 240: 9 minions of 10 and the boss's 150).</summary>
