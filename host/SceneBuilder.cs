@@ -247,7 +247,7 @@ public static class SceneBuilder
 			f.SetValue(c, Enumerable.Range(0, 8).Select(i => MakeSlot(i, c.transform)).ToList());
 			return true;
 		case "SoldierHiringScreen.items":
-			var list = ((SoldierHiringScreen)c).hireSoldiersList ?? (GameObject)(((SoldierHiringScreen)c).hireSoldiersList = ObjectFor(c, "hireSoldiersList", c.transform));
+			var list = ((SoldierHiringScreen)c).hireSoldiersList ?? (((SoldierHiringScreen)c).hireSoldiersList = ObjectFor(c, "hireSoldiersList", c.transform));
 			f.SetValue(c, Enum.GetValues(typeof(SoldiersManager.SOLDIER_ID)).Cast<SoldiersManager.SOLDIER_ID>().OrderBy(id => id == SoldiersManager.SOLDIER_ID.NONE ? -1 : (int)id)
 				.Select(id => MakeCard(id, list.transform, (SoldierHiringScreen)c)).ToList());
 			return true;

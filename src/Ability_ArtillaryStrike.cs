@@ -236,8 +236,8 @@ public class Ability_ArtillaryStrike : MonoBehaviour
 	{
 		int increment				= GetNextLevelCostPercentIncrement();
 		string currentCost			= GetCurrentCost();
-		BigNumbers.BigNumber	bigNumberCurrentCost = new BigNumbers.BigNumber((BigNumbers.BigNumber)currentCost);        
-		BigNumbers.BigNumber	bigNumberIncrement	=	new BigNumbers.BigNumber((BigNumbers.BigNumber)(increment / 100.0f));        
+		BigNumbers.BigNumber	bigNumberCurrentCost = new BigNumbers.BigNumber(currentCost);        
+		BigNumbers.BigNumber	bigNumberIncrement	=	new BigNumbers.BigNumber(increment / 100.0f);        
 		BigNumbers.BigNumber	Increment	=	bigNumberIncrement * bigNumberCurrentCost;        
 		BigInteger	nextLevelCost	=	new BigInteger(currentCost) + new BigInteger(GeneralManager.instance.GetBigNumberFloorString(Increment));
 

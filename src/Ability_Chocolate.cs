@@ -318,8 +318,8 @@ public class Ability_Chocolate : MonoBehaviour
 	public BigInteger GetNextLevelUpgradeCostIncrement ()
 	{		
 		BigInteger currentUpdateCost = GetCurrentLevelUpgradeCost ();
-		BigNumbers.BigNumber percentage = new BigNumbers.BigNumber ((BigNumbers.BigNumber)(GetCurrentBonusPercent () / 100.0F));
-		BigNumbers.BigNumber bigInt2 = new BigNumbers.BigNumber ((BigNumbers.BigNumber)currentUpdateCost.ToString ());
+		BigNumbers.BigNumber percentage = new BigNumbers.BigNumber (GetCurrentBonusPercent () / 100.0F);
+		BigNumbers.BigNumber bigInt2 = new BigNumbers.BigNumber (currentUpdateCost.ToString ());
 
 		BigNumbers.BigNumber result = percentage * bigInt2;
 		return new BigInteger (GeneralManager.instance.GetBigNumberFloorString (result));		
@@ -405,9 +405,9 @@ public class Ability_Chocolate : MonoBehaviour
 		int currentBonusPercent = GetCurrentBonusPercent ();
 
 		BigInteger bigInt1 = GeneralManager.instance.ConvertToBigInteger (amountPerKill);
-		BigNumbers.BigNumber bigInt2 = new BigNumbers.BigNumber ((BigNumbers.BigNumber)bigInt1.ToString ());
+		BigNumbers.BigNumber bigInt2 = new BigNumbers.BigNumber (bigInt1.ToString ());
 
-		BigNumbers.BigNumber percentage = new BigNumbers.BigNumber ((BigNumbers.BigNumber)(currentBonusPercent / 100.0F));
+		BigNumbers.BigNumber percentage = new BigNumbers.BigNumber (currentBonusPercent / 100.0F);
 		BigNumbers.BigNumber result = percentage * bigInt2;
 		rewardAmount = new BigInteger (GeneralManager.instance.GetBigNumberFloorString (result));			
 		if (rewardAmount <= 0) {

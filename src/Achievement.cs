@@ -31,7 +31,7 @@ public class Achievement : MonoBehaviour
 
     public Image claimButtonOverlay;
 
-    Color DISABLE_COLOR = new Color((float)(90f / 255f), (float)(90f / 255f), (float)(90f / 255f), 1);
+    Color DISABLE_COLOR = new Color(90f / 255f, 90f / 255f, 90f / 255f, 1);
     StringBuilder sb = new StringBuilder();
     int currentLevel = -1;
     int notificationCounter = -1;

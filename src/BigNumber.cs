@@ -35,16 +35,7 @@ namespace BigNumbers
 		{
 		}
 
-		public BigNumber (BigNumber number) : this (number.mantissa, number.exponent)
-		{
-		}
-
 		public static explicit operator BigNumber (float number)
-		{
-			return new BigNumber (number);
-		}
-
-		public static explicit operator BigNumber (string number)
 		{
 			return new BigNumber (number);
 		}

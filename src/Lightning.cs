@@ -19,7 +19,7 @@ public class Lightning : MonoBehaviour
 		{
 			meshRenderer.enabled = false;
 
-			yield return new WaitForSeconds((float)Random.Range(20,30));
+			yield return new WaitForSeconds(Random.Range(20,30));
 			meshRenderer.enabled = true;
 
 			yield return new WaitForSeconds(0.1f);

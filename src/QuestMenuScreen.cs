@@ -447,7 +447,7 @@ public class QuestMenuScreen : MonoBehaviour {
         }
 
         QuestManager.instance.questCompletedPercetage = Mathf.CeilToInt(((float)QuestManager.instance.completedActionItems / (float)QuestManager.instance.totalActionItems) * 100);
-        QuestManager.instance.questButtonImage.fillAmount = ((float)QuestManager.instance.questCompletedPercetage / 100f);
+        QuestManager.instance.questButtonImage.fillAmount = (QuestManager.instance.questCompletedPercetage / 100f);
 
         sb.Remove(0, sb.Length);
         sb.Append(QuestManager.instance.questCompletedPercetage.ToString());

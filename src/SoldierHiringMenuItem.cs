@@ -113,7 +113,7 @@ public class SoldierHiringMenuItem : MonoBehaviour
 			upgradeCost = Leader.instance.GetNextLevelUpgradeCost ();
 			upgradeCostText.text = GeneralManager.instance.ConvertBigIntegerToString (upgradeCost);
 
-			levelNumberText.text = ("Level : " + Leader.instance.GetCurrentLevel ()).ToString ();
+			levelNumberText.text = "Level : " + Leader.instance.GetCurrentLevel ();
 
 			nameText.text = PlayerPrefs.GetString("PLAYER_NAME","User");
 

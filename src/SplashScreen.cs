@@ -76,8 +76,8 @@ public class SplashScreen : MonoBehaviour
 		checkForUpdateIsCalled = true;
 
 		string appVersion = Application.version;
-		int isThisForcedUpdate = int.Parse(((XmlNode)GeneralManager.instance.xmlDoc).SelectSingleNode("MainData").SelectSingleNode("IsThisForcedUpdate").InnerText);
-		string latestAppVersion = ((XmlNode)GeneralManager.instance.xmlDoc).SelectSingleNode("MainData").SelectSingleNode("LatestAppVersion").InnerText;
+		int isThisForcedUpdate = int.Parse(GeneralManager.instance.xmlDoc.SelectSingleNode("MainData").SelectSingleNode("IsThisForcedUpdate").InnerText);
+		string latestAppVersion = GeneralManager.instance.xmlDoc.SelectSingleNode("MainData").SelectSingleNode("LatestAppVersion").InnerText;
 
 		if (appVersion.Equals(latestAppVersion))
 		{
@@ -87,7 +87,7 @@ public class SplashScreen : MonoBehaviour
 		{
 			if (isThisForcedUpdate == 1)
 			{
-				versionUpgradeForcedText.text = ((XmlNode)GeneralManager.instance.xmlDoc).SelectSingleNode("MainData").SelectSingleNode("UpgradeVersionText_Forced").InnerText;
+				versionUpgradeForcedText.text = GeneralManager.instance.xmlDoc.SelectSingleNode("MainData").SelectSingleNode("UpgradeVersionText_Forced").InnerText;
 				versionUpgradeForcedPanel.SetActive(true);
 			}
 			else
@@ -96,7 +96,7 @@ public class SplashScreen : MonoBehaviour
 				if (!PlayerPrefs.HasKey("NewVersionOptionalUpdateShown" + latestAppVersion))
 				{
 					PlayerPrefs.SetInt("NewVersionOptionalUpdateShown" + latestAppVersion, 1);
-					versionUpgradeOptionalText.text = ((XmlNode)GeneralManager.instance.xmlDoc).SelectSingleNode("MainData").SelectSingleNode("UpgradeVersionText_Optional").InnerText;
+					versionUpgradeOptionalText.text = GeneralManager.instance.xmlDoc.SelectSingleNode("MainData").SelectSingleNode("UpgradeVersionText_Optional").InnerText;
 					versionUpgradeOptionalPanel.SetActive(true);
 				}
 				else

@@ -156,7 +156,6 @@ namespace Tests
 			Assert.Equal ("0.7", ((BigNumber)0.7f).ToFullString ());
 			Assert.Equal ("0.00001", new BigNumber (0.00001f).ToFullString ());
 			Assert.Equal ("100000000000000000000", new BigNumber (1e20f).ToFullString ());
-			Assert.Equal ("1.5", new BigNumber ((BigNumber)"1.5").ToFullString ());
 		}
 
 		[Fact]
