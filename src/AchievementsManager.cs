@@ -106,20 +106,15 @@ public class AchievementsManager : MonoBehaviour {
 
 	public string GetStringToSave(){
 		StringBuilder sb = new StringBuilder ();
-		string s = GetTotalRobotsKillCounter ().ToString ();
-		sb.Append (s);
+		sb.Append (GetTotalRobotsKillCounter ().ToString ());
 		sb.Append ("_");
-		string s2 = GetTotalMegaBossKillCounter ().ToString ();
-		sb.Append (s2);
+		sb.Append (GetTotalMegaBossKillCounter ().ToString ());
 		sb.Append ("_");
-		string s3 = GetTotalTapCounter ().ToString ();
-		sb.Append (s3);
+		sb.Append (GetTotalTapCounter ().ToString ());
 		sb.Append ("_");
-		string s4 = GetTotalChocolateUsedCount ().ToString ();
-		sb.Append (s4);
+		sb.Append (GetTotalChocolateUsedCount ().ToString ());
 		sb.Append ("_");
-		string s5 = GetSoldiersUpgradeCount ().ToString ();
-		sb.Append (s5);
+		sb.Append (GetSoldiersUpgradeCount ().ToString ());
 		sb.Append ("_");
 		sb.Append (instance.achList [0].GetLevel ());
 		sb.Append ("_");

@@ -14,9 +14,8 @@ public class ChopperMovement : MonoBehaviour {
 		StartCoroutine(StartHelicoptor(10f,20f));
 	}
 
-	IEnumerator StartHelicoptor(float r1,float r2){
-		float rand = Random.Range(r1,r2);
-		yield return new WaitForSeconds(rand);
+	IEnumerator StartHelicoptor(float minDelay,float maxDelay){
+		yield return new WaitForSeconds(Random.Range(minDelay,maxDelay));
 		isEnabled = true;
 		SoundManager.instance.PlayHelicoptorSFX();
 	}

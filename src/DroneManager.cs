@@ -155,8 +155,7 @@ public class DroneManager : MonoBehaviour {
 			}
 
 			drone.SetActive (false);
-			float rand = Random.Range (180, 300);
-			yield return new WaitForSeconds (rand);
+			yield return new WaitForSeconds (Random.Range (180, 300));
 		}
 	}
 }

@@ -17,8 +17,7 @@ public class IronInAnimation : MonoBehaviour {
         transform.localPosition = originalPos;
 
         rb.velocity = Vector3.zero;
-        float temp = Random.Range(0, 360);
-        transform.rotation = Quaternion.Euler(0, temp, 0);
+        transform.rotation = Quaternion.Euler(0, Random.Range(0, 360), 0);
         rb.AddForce(transform.forward * Random.Range(8, 12), ForceMode.Impulse);
         StartCoroutine(Deactivate());
     }

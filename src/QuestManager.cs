@@ -258,8 +258,7 @@ public class QuestManager : MonoBehaviour {
 		}
 		else
 		{
-			StringBuilder sb = new StringBuilder(GetActiveQuestIds());
-			string[] ids = sb.ToString().Split(':');
+			string[] ids = GetActiveQuestIds().Split(':');
 			currentActiveQuests.Add(GetQuestIdFromString(ids[0]));
 			currentActiveQuests.Add(GetQuestIdFromString(ids[1]));
 			currentActiveQuests.Add(GetQuestIdFromString(ids[2]));

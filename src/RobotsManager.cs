@@ -817,35 +817,25 @@ public class RobotsManager : MonoBehaviour
         BOSS_ATTACK_PROB_IN_PERCENT = int.Parse(mainNode.SelectSingleNode("BossAttackChance").InnerText);
         BOSS_ATTACK_DELAY = int.Parse(mainNode.SelectSingleNode("BossAttackDelay").InnerText) * 60;
         #region BOSS_MEGABOSS_TIMER
-        XmlNode boss_megaboss_timer = mainNode.SelectSingleNode("BOSS_MEGABOSS_TIMER_LEVEL_0_50");
-        BOSS_MEGABOSS_TIMER_LEVEL_0_50 = int.Parse(boss_megaboss_timer.SelectSingleNode("Val").InnerText);
+        BOSS_MEGABOSS_TIMER_LEVEL_0_50 = int.Parse(mainNode.SelectSingleNode("BOSS_MEGABOSS_TIMER_LEVEL_0_50").SelectSingleNode("Val").InnerText);
 
-        XmlNode boss_megaboss_timer1 = mainNode.SelectSingleNode("BOSS_MEGABOSS_TIMER_LEVEL_51_100");
-        BOSS_MEGABOSS_TIMER_LEVEL_51_100 = int.Parse(boss_megaboss_timer1.SelectSingleNode("Val").InnerText);
+        BOSS_MEGABOSS_TIMER_LEVEL_51_100 = int.Parse(mainNode.SelectSingleNode("BOSS_MEGABOSS_TIMER_LEVEL_51_100").SelectSingleNode("Val").InnerText);
 
-        XmlNode boss_megaboss_timer2 = mainNode.SelectSingleNode("BOSS_MEGABOSS_TIMER_LEVEL_101_150");
-        BOSS_MEGABOSS_TIMER_LEVEL_101_150 = int.Parse(boss_megaboss_timer2.SelectSingleNode("Val").InnerText);
+        BOSS_MEGABOSS_TIMER_LEVEL_101_150 = int.Parse(mainNode.SelectSingleNode("BOSS_MEGABOSS_TIMER_LEVEL_101_150").SelectSingleNode("Val").InnerText);
 
-        XmlNode boss_megaboss_timer3 = mainNode.SelectSingleNode("BOSS_MEGABOSS_TIMER_LEVEL_151_200");
-        BOSS_MEGABOSS_TIMER_LEVEL_151_200 = int.Parse(boss_megaboss_timer3.SelectSingleNode("Val").InnerText);
+        BOSS_MEGABOSS_TIMER_LEVEL_151_200 = int.Parse(mainNode.SelectSingleNode("BOSS_MEGABOSS_TIMER_LEVEL_151_200").SelectSingleNode("Val").InnerText);
 
-        XmlNode boss_megaboss_timer4 = mainNode.SelectSingleNode("BOSS_MEGABOSS_TIMER_LEVEL_201_250");
-        BOSS_MEGABOSS_TIMER_LEVEL_201_250 = int.Parse(boss_megaboss_timer4.SelectSingleNode("Val").InnerText);
+        BOSS_MEGABOSS_TIMER_LEVEL_201_250 = int.Parse(mainNode.SelectSingleNode("BOSS_MEGABOSS_TIMER_LEVEL_201_250").SelectSingleNode("Val").InnerText);
 
-        XmlNode boss_megaboss_timer5 = mainNode.SelectSingleNode("BOSS_MEGABOSS_TIMER_LEVEL_251_300");
-        BOSS_MEGABOSS_TIMER_LEVEL_251_300 = int.Parse(boss_megaboss_timer5.SelectSingleNode("Val").InnerText);
+        BOSS_MEGABOSS_TIMER_LEVEL_251_300 = int.Parse(mainNode.SelectSingleNode("BOSS_MEGABOSS_TIMER_LEVEL_251_300").SelectSingleNode("Val").InnerText);
 
-        XmlNode boss_megaboss_timer6 = mainNode.SelectSingleNode("BOSS_MEGABOSS_TIMER_LEVEL_301_350");
-        BOSS_MEGABOSS_TIMER_LEVEL_301_350 = int.Parse(boss_megaboss_timer6.SelectSingleNode("Val").InnerText);
+        BOSS_MEGABOSS_TIMER_LEVEL_301_350 = int.Parse(mainNode.SelectSingleNode("BOSS_MEGABOSS_TIMER_LEVEL_301_350").SelectSingleNode("Val").InnerText);
 
-        XmlNode boss_megaboss_timer7 = mainNode.SelectSingleNode("BOSS_MEGABOSS_TIMER_LEVEL_351_400");
-        BOSS_MEGABOSS_TIMER_LEVEL_351_400 = int.Parse(boss_megaboss_timer7.SelectSingleNode("Val").InnerText);
+        BOSS_MEGABOSS_TIMER_LEVEL_351_400 = int.Parse(mainNode.SelectSingleNode("BOSS_MEGABOSS_TIMER_LEVEL_351_400").SelectSingleNode("Val").InnerText);
 
-        XmlNode boss_megaboss_timer8 = mainNode.SelectSingleNode("BOSS_MEGABOSS_TIMER_LEVEL_401_450");
-        BOSS_MEGABOSS_TIMER_LEVEL_401_450 = int.Parse(boss_megaboss_timer8.SelectSingleNode("Val").InnerText);
+        BOSS_MEGABOSS_TIMER_LEVEL_401_450 = int.Parse(mainNode.SelectSingleNode("BOSS_MEGABOSS_TIMER_LEVEL_401_450").SelectSingleNode("Val").InnerText);
 
-        XmlNode boss_megaboss_timer9 = mainNode.SelectSingleNode("BOSS_MEGABOSS_TIMER_LEVEL_451_500");
-        BOSS_MEGABOSS_TIMER_LEVEL_451_500 = int.Parse(boss_megaboss_timer9.SelectSingleNode("Val").InnerText);
+        BOSS_MEGABOSS_TIMER_LEVEL_451_500 = int.Parse(mainNode.SelectSingleNode("BOSS_MEGABOSS_TIMER_LEVEL_451_500").SelectSingleNode("Val").InnerText);
         #endregion
     }
 

@@ -1212,9 +1212,7 @@ public class Soldier : MonoBehaviour {
 	void Start()
 	{
 		ID_PLUS_TIME_PER_ATTACK = SoldiersManager.instance.GetSoldierIdString (UniqueId) + "TIME_PER_ATTACK";
-		BigInteger temp = new BigInteger (0);
-		temp = GetCurrentTapDamageBigInteger ();
-		SetCurrentTapDamage (temp);
+		SetCurrentTapDamage (GetCurrentTapDamageBigInteger ());
 		SoldiersManager.instance.CalculateSoldiersTotalDPS ();
 		upgradeArrowPos = SoldiersManager.instance.GetSoldierUpgradeArrowPos (GetId ());
 	}

@@ -906,15 +906,12 @@ public class SoldiersManager : MonoBehaviour {
         {
             SoldiersManager.SOLDIER_ID id = GetSoldierIdFromString(soldierElm.SelectSingleNode("UniqueId").InnerText);
             soldiersList[(int)id].SetTitle(soldierElm.SelectSingleNode("SoldierName").InnerText);
-            string baseCost = soldierElm.SelectSingleNode("BaseCost").InnerText;
-            soldiersList[(int)id].SetBaseCost(baseCost);
+            soldiersList[(int)id].SetBaseCost(soldierElm.SelectSingleNode("BaseCost").InnerText);
             string hb = soldierElm.SelectSingleNode("HB").InnerText;
             soldiersList[(int)id].SetBlockHealth(10);
             soldiersList[(int)id].SetUnlockAtLevel(System.Int32.Parse(soldierElm.SelectSingleNode("UnlockAtLevel").InnerText));
-            string di = soldierElm.SelectSingleNode("DI").InnerText;
-            soldiersList[(int)id].SetInitialDamage(di);
-            float tpa = float.Parse(soldierElm.SelectSingleNode("TimePerAttack").InnerText, CultureInfo.InvariantCulture);
-            soldiersList[(int)id].SetTIME_PER_ATTACK(tpa);
+            soldiersList[(int)id].SetInitialDamage(soldierElm.SelectSingleNode("DI").InnerText);
+            soldiersList[(int)id].SetTIME_PER_ATTACK(float.Parse(soldierElm.SelectSingleNode("TimePerAttack").InnerText, CultureInfo.InvariantCulture));
 
             if (id != soldiersList[(int)id].GetId())
             {
