@@ -731,7 +731,7 @@ public class Soldier : MonoBehaviour {
 
 	IEnumerator FireSMG(Vector3 pos,Transform prnt)
 	{
-		int shots = 12;
+		int shots = SoldiersManager.SOLDIER_FEMALE_SMG_SHOTS;
 		float timePerBullet = animTime / shots;
 		int i = 0;
 
@@ -740,7 +740,7 @@ public class Soldier : MonoBehaviour {
 		int partsOver = 0;
 
 		//Health = Damage per tap by the soldier
-		BigInteger totalDamage = SoldiersManager.instance.soldiersList [0].GetCurrentTapDamageBigInteger ();
+		BigInteger totalDamage = SoldiersManager.instance.soldiersList [(int)SoldiersManager.SOLDIER_ID.FEMALE_SMG].GetCurrentTapDamageBigInteger ();
 		BigInteger partHealth = totalDamage / new BigInteger((long)totalParts);
 		float elapsedTime = 0.0f;
 
@@ -786,7 +786,7 @@ public class Soldier : MonoBehaviour {
 
 	IEnumerator FireDualSMG(Vector3 pos1,Vector3 pos2,Transform prnt)
 	{
-		int shots = 20;
+		int shots = SoldiersManager.SOLDIER_FEMALE_DUAL_SMG_SHOTS;
 		float timePerBullet = animTime / shots;
 		int i = 0;
 
@@ -795,7 +795,7 @@ public class Soldier : MonoBehaviour {
 		int partsOver = 0;
 
 		//Health = Damage per tap by the soldier
-		BigInteger totalDamage = SoldiersManager.instance.soldiersList [9].GetCurrentTapDamageBigInteger ();
+		BigInteger totalDamage = SoldiersManager.instance.soldiersList [(int)SoldiersManager.SOLDIER_ID.FEMALE_DUAL_SMG].GetCurrentTapDamageBigInteger ();
 		BigInteger partHealth = totalDamage / new BigInteger((long)totalParts);
 		float elapsedTime = 0.0f;
 
@@ -844,7 +844,7 @@ public class Soldier : MonoBehaviour {
 
 	IEnumerator FirePlasmaGun(Vector3 pos,Transform prnt)
 	{
-		int shots = 5;
+		int shots = SoldiersManager.SOLDIER_MALE_PLASMA_GUN_SHOTS;
 		float timePerBullet = animTime / shots;
 		int i = 0;
 
@@ -853,7 +853,7 @@ public class Soldier : MonoBehaviour {
 		int partsOver = 0;
 
 		//Health = Damage per tap by the soldier
-		BigInteger totalDamage = SoldiersManager.instance.soldiersList [14].GetCurrentTapDamageBigInteger ();
+		BigInteger totalDamage = SoldiersManager.instance.soldiersList [(int)SoldiersManager.SOLDIER_ID.MALE_PLASMA_GUN].GetCurrentTapDamageBigInteger ();
 		BigInteger partHealth = totalDamage / new BigInteger((long)totalParts);
 		float elapsedTime = 0.0f;
 
@@ -899,7 +899,7 @@ public class Soldier : MonoBehaviour {
 
 	IEnumerator FirePlasmaMiniGun(Vector3 pos,Transform prnt)
 	{
-		int shots = 100;
+		int shots = SoldiersManager.SOLDIER_MALE_PLASMA_MINIGUN_SHOTS;
 		float timePerBullet = animTime / shots;
 
 		float partTime = 0.50f;
@@ -907,7 +907,7 @@ public class Soldier : MonoBehaviour {
 		int partsOver = 0;
 
 		//Health = Damage per tap by the soldier
-		BigInteger totalDamage = SoldiersManager.instance.soldiersList [18].GetCurrentTapDamageBigInteger ();
+		BigInteger totalDamage = SoldiersManager.instance.soldiersList [(int)SoldiersManager.SOLDIER_ID.MALE_PLASMA_MINIGUN].GetCurrentTapDamageBigInteger ();
 		BigInteger partHealth = totalDamage / new BigInteger((long)totalParts);
 		int i = 0;
 		float elapsedTime = 0.0f;
@@ -954,7 +954,7 @@ public class Soldier : MonoBehaviour {
 	IEnumerator FireGranadeLauncher(Vector3 pos,Transform prnt)
 	{
 		int i = 0;
-		int shots = 6;
+		int shots = SoldiersManager.SOLDIER_MALE_GRANADE_LAUNCHER_SHOTS;
 		float timePerBullet = animTime / shots;
 
 		float partTime = 0.50f;
@@ -962,7 +962,7 @@ public class Soldier : MonoBehaviour {
 		int partsOver = 0;
 		
 		//Health = Damage per tap by the soldier
-		BigInteger totalDamage = SoldiersManager.instance.soldiersList [8].GetCurrentTapDamageBigInteger ();
+		BigInteger totalDamage = SoldiersManager.instance.soldiersList [(int)SoldiersManager.SOLDIER_ID.MALE_GRANADE_LAUNCHER].GetCurrentTapDamageBigInteger ();
 		BigInteger partHealth = totalDamage / new BigInteger((long)totalParts);
 		float elapsedTime = 0.0f;
 
@@ -1010,7 +1010,7 @@ public class Soldier : MonoBehaviour {
 	IEnumerator FireAssaultRifle(Vector3 pos,Transform prnt)
 	{
 		int i = 0;
-		int shots = 30;
+		int shots = SoldiersManager.SOLDIER_MALE_ASSAULT_RIFLE_SHOTS;
 		float timePerBullet = animTime / shots;
 
 
@@ -1019,7 +1019,7 @@ public class Soldier : MonoBehaviour {
 		int partsOver = 0;
 
 		//Health = Damage per tap by the soldier
-		BigInteger totalDamage = SoldiersManager.instance.soldiersList [3].GetCurrentTapDamageBigInteger ();
+		BigInteger totalDamage = SoldiersManager.instance.soldiersList [(int)SoldiersManager.SOLDIER_ID.MALE_ASSAULT_RIFLE].GetCurrentTapDamageBigInteger ();
 		BigInteger partHealth = totalDamage / new BigInteger((long)totalParts);
 		float elapsedTime = 0.0f;
 
@@ -1065,7 +1065,7 @@ public class Soldier : MonoBehaviour {
 
 	IEnumerator FireMiniGun(Vector3 pos ,Transform prnt)
 	{
-		int shots = 100;
+		int shots = SoldiersManager.SOLDIER_MALE_MINIGUN_SHOTS;
 		float timePerBullet = animTime / shots;
 		int i = 0;
 
@@ -1074,7 +1074,7 @@ public class Soldier : MonoBehaviour {
 		int partsOver = 0;
 
 		//Health = Damage per tap by the soldier
-		BigInteger totalDamage = SoldiersManager.instance.soldiersList [12].GetCurrentTapDamageBigInteger ();
+		BigInteger totalDamage = SoldiersManager.instance.soldiersList [(int)SoldiersManager.SOLDIER_ID.MALE_MINIGUN].GetCurrentTapDamageBigInteger ();
 		BigInteger partHealth = totalDamage / new BigInteger((long)totalParts);
 		float elapsedTime = 0.0f;
 
@@ -1120,7 +1120,7 @@ public class Soldier : MonoBehaviour {
 
 	IEnumerator FireMachineGun(Vector3 pos ,Transform prnt)
 	{
-		int shots = 50;
+		int shots = SoldiersManager.SOLDIER_MALE_MACHINE_GUN_SHOTS;
 		float timePerBullet = animTime / shots;
 		int i = 0;
 
@@ -1129,7 +1129,7 @@ public class Soldier : MonoBehaviour {
 		int partsOver = 0;
 
 		//Health = Damage per tap by the soldier
-		BigInteger totalDamage = SoldiersManager.instance.soldiersList [5].GetCurrentTapDamageBigInteger ();
+		BigInteger totalDamage = SoldiersManager.instance.soldiersList [(int)SoldiersManager.SOLDIER_ID.MALE_MACHINE_GUN].GetCurrentTapDamageBigInteger ();
 		BigInteger partHealth = totalDamage / new BigInteger((long)totalParts);
 		float elapsedTime = 0.0f;
 

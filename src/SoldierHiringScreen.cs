@@ -178,8 +178,8 @@ public class SoldierHiringScreen : MonoBehaviour
 			itemsOfAbilities[i].gameObject.SetActive (true);
 		}
 
-        // A value of 0 picks the soldiers tab and any other value picks abilities.
-        if ((int)MenuController.instance.solidersOrAbilitiesList == 0)
+        // SOLDIERS_LIST picks the soldiers tab and any other value picks abilities.
+        if (MenuController.instance.solidersOrAbilitiesList == MenuController.SolidersOrAbilitiesList.SOLDIERS_LIST)
         {
             ShowHireSoldiersTab();
         }
