@@ -106,12 +106,12 @@ public class Robot : MonoBehaviour {
 		isDying = false;
 		isAppearing = true;
 		attachedRobot.transform.position = ORIGINAL_POS;
-		float id = Random.Range(0, 3000);
-		if (id < 1000.0f) {
+		float rand = Random.Range(0, 3000);
+		if (rand < 1000.0f) {
 			appearDir = APPEAR_DIR.FROM_TOP;
 			attachedRobot.transform.position = new Vector3(attachedRobot.transform.position.x, 15, attachedRobot.transform.position.z);
 		}
-		else if (id < 2000.0f) {
+		else if (rand < 2000.0f) {
 			appearDir = APPEAR_DIR.FROM_LEFT;
 			attachedRobot.transform.position = new Vector3(-15, attachedRobot.transform.position.y, attachedRobot.transform.position.z);
 		}

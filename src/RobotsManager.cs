@@ -262,7 +262,7 @@ public class RobotsManager : MonoBehaviour
 
     private BigInteger currentHealth = null;
     private BigNumber originalHealth = new BigNumber("5");
-    private BigNumber b12 = new BigNumber("1");
+    private BigNumber currentHealthBigNumber = new BigNumber("1");
     private bool isNewRobotOnTheway = false;
     private BigInteger BIGINTEGER_ONE = new BigInteger(1);
     private BigInteger BIGINTEGER_TWO = new BigInteger(2);
@@ -1724,10 +1724,10 @@ public class RobotsManager : MonoBehaviour
         {
             currentHealth = instance.activeRobot.GetHealth_BigInteger();
             originalHealth = instance.activeRobot.GetOriginalHealth_BigNumber();
-            b12 = new BigNumber(currentHealth.ToString());
-            if (b12 > 0)
+            currentHealthBigNumber = new BigNumber(currentHealth.ToString());
+            if (currentHealthBigNumber > 0)
             {
-                coef = Convert.ToDecimal((b12 * originalHealth.Pow(-1)).ToFullString());
+                coef = Convert.ToDecimal((currentHealthBigNumber * originalHealth.Pow(-1)).ToFullString());
             }
             else
             {
@@ -1736,7 +1736,7 @@ public class RobotsManager : MonoBehaviour
 
             if (originalHealth > 0)
             {
-                if (b12 == originalHealth)
+                if (currentHealthBigNumber == originalHealth)
                 {
                     healthSilderNewScale = 1.0f;
                     healthSilderOldScale = 1.0f;
@@ -1750,7 +1750,7 @@ public class RobotsManager : MonoBehaviour
                 }
             }
         }
-        b12 = null;
+        currentHealthBigNumber = null;
     }
 
     public void GetNewRobot(bool removeToLeft = false, bool generateBoss = false)

@@ -601,11 +601,11 @@ public class Soldier : MonoBehaviour {
 		switch(GetId())
 		{
 		case SoldiersManager.SOLDIER_ID.MALE_FLAME_THROWER:
-			Quaternion R1;
-			Vector3 temp1 = rot.eulerAngles;
-			R1 = Quaternion.Euler (temp1.x-13.0f, temp1.y, temp1.z);
+			Quaternion flameRot;
+			Vector3 flameAngles = rot.eulerAngles;
+			flameRot = Quaternion.Euler (flameAngles.x-13.0f, flameAngles.y, flameAngles.z);
 			PlayAttackStartAnimation ();
-			effect = F3DFXController.instance.FlameRed (muzzlePos.position, R1, soldierModel.transform);
+			effect = F3DFXController.instance.FlameRed (muzzlePos.position, flameRot, soldierModel.transform);
 			break;
 		case SoldiersManager.SOLDIER_ID.FEMALE_LONG_RANGE_PLASMA_CANON:
 			PlayAttackStartAnimation ();
@@ -620,10 +620,10 @@ public class Soldier : MonoBehaviour {
 			effect = F3DFXController.instance.PlasmaBeamHeavy (muzzlePos.position, rot, soldierModel.transform,GetId());
 			break;
 		case SoldiersManager.SOLDIER_ID.MALE_SNIPER:
-			Vector3 temp = rot.eulerAngles;
-			Quaternion r1;
-			r1 = Quaternion.Euler (temp.x+Random.Range (0,5), temp.y+Random.Range (0,5), temp.z);
-			StartCoroutine(DelaySniperFire(r1));
+			Vector3 angles = rot.eulerAngles;
+			Quaternion shotRot;
+			shotRot = Quaternion.Euler (angles.x+Random.Range (0,5), angles.y+Random.Range (0,5), angles.z);
+			StartCoroutine(DelaySniperFire(shotRot));
 			PlaySingleAttackAndReloadAnimation ();
 			break;
 		case SoldiersManager.SOLDIER_ID.MALE_PLASMA_GUN:
@@ -635,9 +635,9 @@ public class Soldier : MonoBehaviour {
 			StartCoroutine(FirePlasmaMiniGun(muzzlePos.position,soldierModel.transform));
 			break;
 		case SoldiersManager.SOLDIER_ID.FEMALE_BAZOOKA:
-			temp = rot.eulerAngles;
-			r1 = Quaternion.Euler (temp.x+Random.Range (0,5), temp.y+Random.Range (0,5), temp.z);
-			F3DFXController.instance.SeekerForBazooka (muzzlePos.position, r1, soldierModel.transform);
+			angles = rot.eulerAngles;
+			shotRot = Quaternion.Euler (angles.x+Random.Range (0,5), angles.y+Random.Range (0,5), angles.z);
+			F3DFXController.instance.SeekerForBazooka (muzzlePos.position, shotRot, soldierModel.transform);
 			PlaySingleAttackAndReloadAnimation ();
 			break;
 		case SoldiersManager.SOLDIER_ID.FEMALE_QUAD_ROCKET_LAUNCHER:
@@ -645,15 +645,15 @@ public class Soldier : MonoBehaviour {
 			PlaySingleAttackAndReloadAnimation ();
 			break;
 		case SoldiersManager.SOLDIER_ID.MALE_LASER_PISTOL:
-			temp = rot.eulerAngles;
-			r1 = Quaternion.Euler (temp.x+Random.Range (0,5), temp.y+Random.Range (0,5), temp.z);
-			F3DFXController.instance.LaserImpulse_LaserPistol (muzzlePos.position, r1, soldierModel.transform);
+			angles = rot.eulerAngles;
+			shotRot = Quaternion.Euler (angles.x+Random.Range (0,5), angles.y+Random.Range (0,5), angles.z);
+			F3DFXController.instance.LaserImpulse_LaserPistol (muzzlePos.position, shotRot, soldierModel.transform);
 			PlaySingleAttackAndReloadAnimation ();
 			break;
 		case SoldiersManager.SOLDIER_ID.MALE_LASER_SNIPER:
-			temp = rot.eulerAngles;
-			r1 = Quaternion.Euler (temp.x+Random.Range (0,5), temp.y+Random.Range (0,5), temp.z);
-			StartCoroutine(DelayLaserSniperFire(r1));
+			angles = rot.eulerAngles;
+			shotRot = Quaternion.Euler (angles.x+Random.Range (0,5), angles.y+Random.Range (0,5), angles.z);
+			StartCoroutine(DelayLaserSniperFire(shotRot));
 			PlaySingleAttackAnimation ();
 			break;
 		case SoldiersManager.SOLDIER_ID.MALE_MACHINE_GUN:
@@ -668,21 +668,21 @@ public class Soldier : MonoBehaviour {
 			StartCoroutine (FireGranadeLauncher (muzzlePos.position+soldierModel.transform.forward*0.15f, soldierModel.transform));
 			break;
 		case SoldiersManager.SOLDIER_ID.MALE_HUNTING_RIFLE:
-			temp = rot.eulerAngles;
-			r1 = Quaternion.Euler (temp.x+Random.Range (0,5), temp.y+Random.Range (0,5), temp.z);
-			StartCoroutine(DelayHuntingRifleFire(r1));
+			angles = rot.eulerAngles;
+			shotRot = Quaternion.Euler (angles.x+Random.Range (0,5), angles.y+Random.Range (0,5), angles.z);
+			StartCoroutine(DelayHuntingRifleFire(shotRot));
 			PlaySingleAttackAndReloadAnimation ();
 			break;
 		case SoldiersManager.SOLDIER_ID.FEMALE_TASER:
-			temp = rot.eulerAngles;
-			r1 = Quaternion.Euler (temp.x+Random.Range (0,5), temp.y+Random.Range (0,5), temp.z);
-			F3DFXController.instance.LightningGun(muzzlePos.position,r1,soldierModel.transform);
+			angles = rot.eulerAngles;
+			shotRot = Quaternion.Euler (angles.x+Random.Range (0,5), angles.y+Random.Range (0,5), angles.z);
+			F3DFXController.instance.LightningGun(muzzlePos.position,shotRot,soldierModel.transform);
 			PlaySingleAttackAndReloadAnimation ();
 			break;
 		case SoldiersManager.SOLDIER_ID.FEMALE_CROSSBOW:
-			temp = rot.eulerAngles;
-			r1 = Quaternion.Euler (temp.x+Random.Range (0,5), temp.y+Random.Range (0,5), temp.z);
-			F3DFXController.instance.FireCrossBow(muzzlePos.position,r1,soldierModel.transform);
+			angles = rot.eulerAngles;
+			shotRot = Quaternion.Euler (angles.x+Random.Range (0,5), angles.y+Random.Range (0,5), angles.z);
+			F3DFXController.instance.FireCrossBow(muzzlePos.position,shotRot,soldierModel.transform);
 			PlaySingleAttackAndReloadAnimation ();
 			break;
 
@@ -705,25 +705,25 @@ public class Soldier : MonoBehaviour {
 
 	#region EXCEPTION_LOGIC
 
-	IEnumerator DelaySniperFire(Quaternion r1)
+	IEnumerator DelaySniperFire(Quaternion shotRot)
 	{
 		yield return new WaitForSeconds (0.65f);
 		if(soldierModel!=null)
-			F3DFXController.instance.Sniper (muzzlePos.position, r1, soldierModel.transform,GetId());
+			F3DFXController.instance.Sniper (muzzlePos.position, shotRot, soldierModel.transform,GetId());
 	}
 
-	IEnumerator DelayHuntingRifleFire(Quaternion r1)
+	IEnumerator DelayHuntingRifleFire(Quaternion shotRot)
 	{
 		yield return new WaitForSeconds (0.5f);
 		if(soldierModel!=null)
-			F3DFXController.instance.Sniper (muzzlePos.position, r1, soldierModel.transform,GetId());
+			F3DFXController.instance.Sniper (muzzlePos.position, shotRot, soldierModel.transform,GetId());
 	}
 
-	IEnumerator DelayLaserSniperFire(Quaternion r1)
+	IEnumerator DelayLaserSniperFire(Quaternion shotRot)
 	{
 		yield return new WaitForSeconds (0.25f);
 		if(soldierModel!=null)
-			F3DFXController.instance.LaserImpulse_LaserSniper (muzzlePos.position, r1, soldierModel.transform);
+			F3DFXController.instance.LaserImpulse_LaserSniper (muzzlePos.position, shotRot, soldierModel.transform);
 	}
 	#endregion
 
@@ -749,9 +749,9 @@ public class Soldier : MonoBehaviour {
 		{
 			tempGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
 			Quaternion rot = tempGo.transform.rotation;
-			Vector3 temp = rot.eulerAngles;
-			Quaternion r1 = Quaternion.Euler (temp.x + Random.Range (0,6), temp.y + Random.Range (0,9), temp.z);
-			F3DFXController.instance.RailGunSMG (pos, r1, soldierModel.transform,GetId());
+			Vector3 angles = rot.eulerAngles;
+			Quaternion shotRot = Quaternion.Euler (angles.x + Random.Range (0,6), angles.y + Random.Range (0,9), angles.z);
+			F3DFXController.instance.RailGunSMG (pos, shotRot, soldierModel.transform,GetId());
 			yield return new WaitForSeconds (timePerBullet);
 			i++;
 
@@ -804,12 +804,12 @@ public class Soldier : MonoBehaviour {
 		{
 			tempGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
 			Quaternion rot = tempGo.transform.rotation;
-			Vector3 temp = rot.eulerAngles;
-			Quaternion r1 = Quaternion.Euler (temp.x + Random.Range (0,5), temp.y + Random.Range (0,5), temp.z);
+			Vector3 angles = rot.eulerAngles;
+			Quaternion shotRot = Quaternion.Euler (angles.x + Random.Range (0,5), angles.y + Random.Range (0,5), angles.z);
 			if (i%2==0) {
-				F3DFXController.instance.RailGunDualSMG (pos1, r1, soldierModel.transform,GetId());
+				F3DFXController.instance.RailGunDualSMG (pos1, shotRot, soldierModel.transform,GetId());
 			} else {
-				F3DFXController.instance.RailGunDualSMG (pos2, r1, soldierModel.transform,GetId());
+				F3DFXController.instance.RailGunDualSMG (pos2, shotRot, soldierModel.transform,GetId());
 			}
 			yield return new WaitForSeconds (timePerBullet);
 			i++;
@@ -862,9 +862,9 @@ public class Soldier : MonoBehaviour {
 		{
 			tempGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
 			Quaternion rot = tempGo.transform.rotation;
-			Vector3 temp = rot.eulerAngles;
-			Quaternion r1 = Quaternion.Euler (temp.x + Random.Range (0,5), temp.y + Random.Range (0,5), temp.z);
-			F3DFXController.instance.PlasmaGun (pos, r1, soldierModel.transform);
+			Vector3 angles = rot.eulerAngles;
+			Quaternion shotRot = Quaternion.Euler (angles.x + Random.Range (0,5), angles.y + Random.Range (0,5), angles.z);
+			F3DFXController.instance.PlasmaGun (pos, shotRot, soldierModel.transform);
 			yield return new WaitForSeconds (timePerBullet);
 			i++;
 
@@ -916,9 +916,9 @@ public class Soldier : MonoBehaviour {
 		while (i < shots && isSoldierModelAttached && !isThisSoldierDead && RobotsManager.instance.activeRobot.GetIsRobotAttached() && !RobotsManager.instance.activeRobot.IsDyingOrAppearing() ) 
 		{
 			tempGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
-			Vector3 temp = tempGo.transform.rotation.eulerAngles;
-			Quaternion r1 = Quaternion.Euler(temp.x+Random.Range (0,5),temp.y+Random.Range (0,5),temp.z);
-            F3DFXController.instance.PlasmaMiniGun(pos,r1,soldierModel.transform);
+			Vector3 angles = tempGo.transform.rotation.eulerAngles;
+			Quaternion shotRot = Quaternion.Euler(angles.x+Random.Range (0,5),angles.y+Random.Range (0,5),angles.z);
+            F3DFXController.instance.PlasmaMiniGun(pos,shotRot,soldierModel.transform);
 			yield return new WaitForSeconds (timePerBullet);
 			i++;
 
@@ -971,9 +971,9 @@ public class Soldier : MonoBehaviour {
 		{
 			tempGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
 			Quaternion rot = tempGo.transform.rotation;
-			Vector3 temp = rot.eulerAngles;
-			Quaternion r1 = Quaternion.Euler (temp.x + Random.Range (0,5), temp.y + Random.Range (0,5), temp.z);
-			F3DFXController.instance.GranadeLauncher (pos, r1, prnt);
+			Vector3 angles = rot.eulerAngles;
+			Quaternion shotRot = Quaternion.Euler (angles.x + Random.Range (0,5), angles.y + Random.Range (0,5), angles.z);
+			F3DFXController.instance.GranadeLauncher (pos, shotRot, prnt);
 			PlaySingleAttackAnimation ();
 			yield return new WaitForSeconds (timePerBullet);
 			i++;
@@ -1028,9 +1028,9 @@ public class Soldier : MonoBehaviour {
 		{
 			tempGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
 			Quaternion rot = tempGo.transform.rotation;
-			Vector3 temp = rot.eulerAngles;
-			Quaternion r1 = Quaternion.Euler (temp.x + Random.Range (0,5), temp.y + Random.Range (0,5), temp.z);
-			F3DFXController.instance.VulcanForAssaultRifle (pos, r1, prnt);
+			Vector3 angles = rot.eulerAngles;
+			Quaternion shotRot = Quaternion.Euler (angles.x + Random.Range (0,5), angles.y + Random.Range (0,5), angles.z);
+			F3DFXController.instance.VulcanForAssaultRifle (pos, shotRot, prnt);
 			yield return new WaitForSeconds (timePerBullet);
 			i++;
 
@@ -1083,9 +1083,9 @@ public class Soldier : MonoBehaviour {
 		{
 			tempGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
 			Quaternion rot = tempGo.transform.rotation;
-			Vector3 temp = rot.eulerAngles;
-			Quaternion r1 = Quaternion.Euler (temp.x + Random.Range (0,5), temp.y + Random.Range (0,5), temp.z);
-			F3DFXController.instance.VulcanForMiniGun (pos, r1, prnt);
+			Vector3 angles = rot.eulerAngles;
+			Quaternion shotRot = Quaternion.Euler (angles.x + Random.Range (0,5), angles.y + Random.Range (0,5), angles.z);
+			F3DFXController.instance.VulcanForMiniGun (pos, shotRot, prnt);
 			yield return new WaitForSeconds (timePerBullet);
 			i++;
 
@@ -1138,9 +1138,9 @@ public class Soldier : MonoBehaviour {
 		{
 			tempGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
 			Quaternion rot = tempGo.transform.rotation;
-			Vector3 temp = rot.eulerAngles;
-			Quaternion r1 = Quaternion.Euler (temp.x + Random.Range (0,5), temp.y + Random.Range (0,5), temp.z);
-			F3DFXController.instance.VulcanForMachineGun (pos, r1, prnt);
+			Vector3 angles = rot.eulerAngles;
+			Quaternion shotRot = Quaternion.Euler (angles.x + Random.Range (0,5), angles.y + Random.Range (0,5), angles.z);
+			F3DFXController.instance.VulcanForMachineGun (pos, shotRot, prnt);
 			yield return new WaitForSeconds (timePerBullet);
 			i++;
 

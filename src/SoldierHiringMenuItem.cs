@@ -325,11 +325,11 @@ public class SoldierHiringMenuItem : MonoBehaviour
 
 
 		//health bar
-		float bl = SoldiersManager.instance.soldiersList [(int)soldierId].GetCurrentHealthBarBlocks ();
-		float tbl=SoldiersManager.instance.soldiersList [(int)soldierId].GetTotalBlockHealth ();
+		float currentBlocks = SoldiersManager.instance.soldiersList [(int)soldierId].GetCurrentHealthBarBlocks ();
+		float totalBlocks=SoldiersManager.instance.soldiersList [(int)soldierId].GetTotalBlockHealth ();
 		// Fill is the share of health blocks left. For example, 3 blocks out of 5 gives a fill
 		// amount of 0.6.
-		fillBar.fillAmount = bl/tbl;
+		fillBar.fillAmount = currentBlocks/totalBlocks;
 
 
 		// Level 1000 is treated as the cap. An alive hired soldier at the cap shows the maxed
@@ -611,9 +611,9 @@ public class SoldierHiringMenuItem : MonoBehaviour
 		
 		
 		//health bar
-		float bl = SoldiersManager.instance.soldiersList [(int)soldierId].GetCurrentHealthBarBlocks ();
-		float tbl = SoldiersManager.instance.soldiersList [(int)soldierId].GetTotalBlockHealth ();
-		fillBar.fillAmount = bl/tbl;
+		float currentBlocks = SoldiersManager.instance.soldiersList [(int)soldierId].GetCurrentHealthBarBlocks ();
+		float totalBlocks = SoldiersManager.instance.soldiersList [(int)soldierId].GetTotalBlockHealth ();
+		fillBar.fillAmount = currentBlocks/totalBlocks;
 		
 		
 		if (SoldiersManager.instance.soldiersList [(int)soldierId].GetCurrentLevel () >= 1000) {
@@ -683,23 +683,23 @@ public class SoldierHiringMenuItem : MonoBehaviour
 	/// Shows or hides all the data elements and the hire, upgrade and revive buttons together.
 	/// DismissButton and maxedOutText are not included, so callers set those separately.
 	/// </summary>
-	public void ToggleData (bool flag)
+	public void ToggleData (bool show)
 	{
-		weaponNameText.gameObject.SetActive (flag);
-		currentDpsText.gameObject.SetActive (flag);
-		currentDamageText.gameObject.SetActive (flag);
-		levelNumberText.gameObject.SetActive (flag);
-		hireButton.SetActive (flag);
-		hireButton_Overlay.gameObject.SetActive (flag);
-		UpgradeButton.SetActive (flag);
-		reviveButton.SetActive (flag);
-		weaponTitle.gameObject.SetActive (flag);
-		damageTitle.gameObject.SetActive (flag);
-		lockSymbol.SetActive (flag);
-		dpsTitle.gameObject.SetActive (flag);
-		unlocksAtLevelText.gameObject.SetActive (flag);
-		healthBar.SetActive (flag);
-		fillBar.gameObject.SetActive (flag);
+		weaponNameText.gameObject.SetActive (show);
+		currentDpsText.gameObject.SetActive (show);
+		currentDamageText.gameObject.SetActive (show);
+		levelNumberText.gameObject.SetActive (show);
+		hireButton.SetActive (show);
+		hireButton_Overlay.gameObject.SetActive (show);
+		UpgradeButton.SetActive (show);
+		reviveButton.SetActive (show);
+		weaponTitle.gameObject.SetActive (show);
+		damageTitle.gameObject.SetActive (show);
+		lockSymbol.SetActive (show);
+		dpsTitle.gameObject.SetActive (show);
+		unlocksAtLevelText.gameObject.SetActive (show);
+		healthBar.SetActive (show);
+		fillBar.gameObject.SetActive (show);
 	}
 
 	public void UpgradeButtonPointerDown()

@@ -703,7 +703,7 @@ public class SoldiersManager : MonoBehaviour {
         }
     }
 
-    static int SortByScore(SOLDIER_ID p1, SOLDIER_ID p2)
+    static int SortById(SOLDIER_ID p1, SOLDIER_ID p2)
     {
         return p1.CompareTo(p2);
     }
@@ -712,18 +712,18 @@ public class SoldiersManager : MonoBehaviour {
     private void AddSoldierToHiredSoldiersList(SOLDIER_ID soldierId)
     {
         soldierUnlockOrder.Add(soldierId);
-        soldierUnlockOrder.Sort(SortByScore);
+        soldierUnlockOrder.Sort(SortById);
     }
 
     private void RemoveSoldierFromHiredSoldiersList(SOLDIER_ID soldierId)
     {
         soldierUnlockOrder.Remove(soldierId);
-        soldierUnlockOrder.Sort(SortByScore);
+        soldierUnlockOrder.Sort(SortById);
     }
 
     public void DismissSoldier(SoldiersManager.SOLDIER_ID id)
     {
-        GameObject soldierToActivate = soldiersList[(int)id].transform.GetChild(0).gameObject;
+        GameObject soldierToDeactivate = soldiersList[(int)id].transform.GetChild(0).gameObject;
         soldiersList[(int)id].DeConfigureAttachedSoldier();
         for (int i = 0; i < SlotManager.instance.slotList.Count; i++)
         {
@@ -737,7 +737,7 @@ public class SoldiersManager : MonoBehaviour {
                 }
             }
         }
-        soldierToActivate.SetActive(false);
+        soldierToDeactivate.SetActive(false);
         CalculateSoldiersTotalDPS();
         QuestManager.instance.IncrementQuestNumber(QuestManager.QUEST_ID.QUEST_DISMISS_SOLDIER);
         sb.Remove(0, sb.Length);
@@ -876,20 +876,20 @@ public class SoldiersManager : MonoBehaviour {
         StartCoroutine(MakeHit(victimSoldier, isAttackByBoss));
     }
 
-    IEnumerator MakeHit(SOLDIER_ID getVictimSoldier, bool isAttackByBoss)
+    IEnumerator MakeHit(SOLDIER_ID victimSoldier, bool isAttackByBoss)
     {
         yield return new WaitForSeconds(1f);
         if (!RobotsManager.instance.activeRobot.IsDyingOrAppearing())
         {
-            soldiersList[(int)getVictimSoldier].HitSoldierByRobot(isAttackByBoss);
+            soldiersList[(int)victimSoldier].HitSoldierByRobot(isAttackByBoss);
         }
     }
 
-    public void SoldierPressed(string slotGOName)
+    public void SoldierPressed(string soldierGOName)
     {
         for (int i = 0; i < soldiersList.Count; i++)
         {
-            if (soldiersList[i].gameObject.name.Equals(slotGOName))
+            if (soldiersList[i].gameObject.name.Equals(soldierGOName))
             {
                 soldiersList[i].SoldierPressed();
                 return;
@@ -975,9 +975,9 @@ public class SoldiersManager : MonoBehaviour {
         {
             if (PlayerPrefs.HasKey("SAD#" + i.ToString()))
             {
-                string[] aa = PlayerPrefs.GetString("SAD#" + i.ToString()).Split('#');
-                SoldiersManager.SOLDIER_ID soldierId = GetSoldierIdFromString(aa[0]);
-                DateTime saveTime = Convert.ToDateTime(aa[1]);
+                string[] savedParts = PlayerPrefs.GetString("SAD#" + i.ToString()).Split('#');
+                SoldiersManager.SOLDIER_ID soldierId = GetSoldierIdFromString(savedParts[0]);
+                DateTime saveTime = Convert.ToDateTime(savedParts[1]);
                 if (DateTime.Now > saveTime)
                 {
                     soldiersList[(int)soldierId].SetCurrentHealthBarBlocks(soldiersList[(int)soldierId].GetCurrentHealthBarBlocks() - 1);
