@@ -40,7 +40,7 @@ public class Ability_ArtillaryStrike : MonoBehaviour
 	public Image abililyButtonWithoutLight;
 	private Vector3 TapCounterPunchScale	= new Vector3(1,1,1);
 
-	private StringBuilder sb1 = new StringBuilder();
+	private StringBuilder tapCounterSb = new StringBuilder();
 	private float tapCounterScale = 2f;
 	private float tapTime;
 	private bool isPointerDown;
@@ -77,10 +77,10 @@ public class Ability_ArtillaryStrike : MonoBehaviour
 
 	public void UpdateTapCounter()
 	{
-		sb1.Remove(0, sb1.Length);
-		sb1.Append(tapCounterInt.ToString());
-		sb1.Append("x HIT!!!");
-		tapCounter.text	=	sb1.ToString();
+		tapCounterSb.Remove(0, tapCounterSb.Length);
+		tapCounterSb.Append(tapCounterInt.ToString());
+		tapCounterSb.Append("x HIT!!!");
+		tapCounter.text	=	tapCounterSb.ToString();
 		tapCounterScale	=	2.0f; 
 		tapCounter.gameObject.transform.localScale	=	new Vector3(tapCounterScale, tapCounterScale, tapCounterScale);
 	}
@@ -526,14 +526,14 @@ public class Ability_ArtillaryStrike : MonoBehaviour
 	public void UpgradeArtillaryAblility()
 	{
 		if(FTUEManager.instance.IsScreenLocked()) return;
-		BigInteger currentCost	= GetNextLevelCost();
-		if(GeneralManager.instance.GetTotalIronBigInteger() >= currentCost)
+		BigInteger nextLevelCost	= GetNextLevelCost();
+		if(GeneralManager.instance.GetTotalIronBigInteger() >= nextLevelCost)
 		{
-			GeneralManager.instance.SubtractFromTotalIron(currentCost);
-			int duration				=	GetNextLevelDuration();
+			GeneralManager.instance.SubtractFromTotalIron(nextLevelCost);
+			int nextLevelDuration				=	GetNextLevelDuration();
 			SetCurrentLevel(GetCurrentLevel() + 1);
-			SetCurrentCost(currentCost.ToString());
-			SetCurrentDuration(duration);
+			SetCurrentCost(nextLevelCost.ToString());
+			SetCurrentDuration(nextLevelDuration);
 			LeaderUpgradeScreen.instance.UpdateValues();
 			sb.Remove(0, sb.Length);
 			sb.Append("Upgrade:Ability:ArtillaryStrike:");

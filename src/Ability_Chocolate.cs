@@ -167,9 +167,9 @@ public class Ability_Chocolate : MonoBehaviour
 		// ready.
 		if (state == AbilityManager.ABILITY_STATE.COOLING_DOWN) {					
 			unlockTime = Convert.ToDateTime (PlayerPrefs.GetString ("UNLOCK_TIME_CHOCOLATE"));	
-			DateTime tempDateTime = unlockTime.Subtract (ts_2Hours);
+			DateTime updatedTime = unlockTime.Subtract (ts_2Hours);
 
-			if (tempDateTime <= DateTime.Now) {
+			if (updatedTime <= DateTime.Now) {
 				state = AbilityManager.ABILITY_STATE.READY_TO_USE;
 				EnableLightOnButton ();
 				OneSignalManager.SendTag ("GoldRushAbilityAvailable", "true");
@@ -181,7 +181,7 @@ public class Ability_Chocolate : MonoBehaviour
 			} else {
 				// With unlock at 17:00 the earlier time 15:00 is saved, and the cache is reloaded
 				// so the countdown matches it.
-				PlayerPrefs.SetString ("UNLOCK_TIME_CHOCOLATE", tempDateTime.ToString ());
+				PlayerPrefs.SetString ("UNLOCK_TIME_CHOCOLATE", updatedTime.ToString ());
 				GetCoolDownTime ();
 			}
 		}
@@ -222,8 +222,8 @@ public class Ability_Chocolate : MonoBehaviour
 			// A flag of 1 means the ability was activated in an earlier session, so the saved
 			// unlock time decides between ready and cooling down.
 			if (PlayerPrefs.GetInt ("IS_COOLING_DOWN_CHOCOLATE", 0) == 1) {
-				DateTime tempTime = Convert.ToDateTime (PlayerPrefs.GetString ("UNLOCK_TIME_CHOCOLATE"));
-				if (tempTime < DateTime.Now) {
+				DateTime savedUnlockTime = Convert.ToDateTime (PlayerPrefs.GetString ("UNLOCK_TIME_CHOCOLATE"));
+				if (savedUnlockTime < DateTime.Now) {
 					state = AbilityManager.ABILITY_STATE.READY_TO_USE;
 					EnableLightOnButton ();
 					OneSignalManager.SendTag ("GoldRushAbilityAvailable", "true");
@@ -274,9 +274,9 @@ public class Ability_Chocolate : MonoBehaviour
 		return currentLevelCost;
 	}
 
-	public void SetCurrentLevelUpgradeCost (BigInteger b)
+	public void SetCurrentLevelUpgradeCost (BigInteger cost)
 	{
-		currentLevelCost = b;		
+		currentLevelCost = cost;		
 		PlayerPrefs.SetString ("CHOCOLATE_CURRENT_LEVEL_UPGRADE_COST", currentLevelCost.ToString ());
 	}
 
@@ -319,9 +319,9 @@ public class Ability_Chocolate : MonoBehaviour
 	{		
 		BigInteger currentUpdateCost = GetCurrentLevelUpgradeCost ();
 		BigNumbers.BigNumber percentage = new BigNumbers.BigNumber (GetCurrentBonusPercent () / 100.0F);
-		BigNumbers.BigNumber bigInt2 = new BigNumbers.BigNumber (currentUpdateCost.ToString ());
+		BigNumbers.BigNumber bigNumberCurrentCost = new BigNumbers.BigNumber (currentUpdateCost.ToString ());
 
-		BigNumbers.BigNumber result = percentage * bigInt2;
+		BigNumbers.BigNumber result = percentage * bigNumberCurrentCost;
 		return new BigInteger (GeneralManager.instance.GetBigNumberFloorString (result));		
 	}
 
@@ -404,11 +404,11 @@ public class Ability_Chocolate : MonoBehaviour
 		string amountPerKill = GeneralManager.instance.ConvertBigIntegerToString (RobotsManager.instance.activeRobot.GetKillReward ());
 		int currentBonusPercent = GetCurrentBonusPercent ();
 
-		BigInteger bigInt1 = GeneralManager.instance.ConvertToBigInteger (amountPerKill);
-		BigNumbers.BigNumber bigInt2 = new BigNumbers.BigNumber (bigInt1.ToString ());
+		BigInteger killReward = GeneralManager.instance.ConvertToBigInteger (amountPerKill);
+		BigNumbers.BigNumber bigNumberKillReward = new BigNumbers.BigNumber (killReward.ToString ());
 
 		BigNumbers.BigNumber percentage = new BigNumbers.BigNumber (currentBonusPercent / 100.0F);
-		BigNumbers.BigNumber result = percentage * bigInt2;
+		BigNumbers.BigNumber result = percentage * bigNumberKillReward;
 		rewardAmount = new BigInteger (GeneralManager.instance.GetBigNumberFloorString (result));			
 		if (rewardAmount <= 0) {
 			rewardAmount = 1;

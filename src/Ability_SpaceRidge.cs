@@ -211,10 +211,10 @@ public class Ability_SpaceRidge : MonoBehaviour
 		int next = level + 1;
 		if (next > 100)
 			next = 100;
-		string current = "Level_" + next.ToString();
-		XmlNode node = abilityAspect.SelectSingleNode(current);
-		int cost = int.Parse(node.SelectSingleNode("D").InnerText);
-        return cost;
+		string nextLevelKey = "Level_" + next.ToString();
+		XmlNode node = abilityAspect.SelectSingleNode(nextLevelKey);
+		int nextPercentIncrement = int.Parse(node.SelectSingleNode("D").InnerText);
+        return nextPercentIncrement;
     }
 
     public int GetNextLevelCostPercentIncrement()
@@ -225,20 +225,20 @@ public class Ability_SpaceRidge : MonoBehaviour
 		int next = level + 1;
 		if (next > 100)
 			next = 100;
-		string current = "Level_" + next.ToString();
-		XmlNode node = abilityAspect.SelectSingleNode(current);
-		int cost = int.Parse(node.SelectSingleNode("C").InnerText);
-        return cost;
+		string nextLevelKey = "Level_" + next.ToString();
+		XmlNode node = abilityAspect.SelectSingleNode(nextLevelKey);
+		int nextPercentIncrement = int.Parse(node.SelectSingleNode("C").InnerText);
+        return nextPercentIncrement;
     }
 
     public BigInteger GetNextLevelCost()
     {
         int nextLevelCostPercentIncrement = GetNextLevelCostPercentIncrement();
         string curCost = GetCurrentCost();
-        BigNumbers.BigNumber curbn = new BigNumbers.BigNumber(curCost);
-        BigNumbers.BigNumber bnPc = new BigNumbers.BigNumber(nextLevelCostPercentIncrement / 100.0f);
+        BigNumbers.BigNumber bigNumberCurrentCost = new BigNumbers.BigNumber(curCost);
+        BigNumbers.BigNumber bigNumberIncrement = new BigNumbers.BigNumber(nextLevelCostPercentIncrement / 100.0f);
 
-        BigNumbers.BigNumber addToCost = bnPc * curbn;
+        BigNumbers.BigNumber addToCost = bigNumberIncrement * bigNumberCurrentCost;
 
         BigInteger nextLevelCost = new BigInteger(curCost) + new BigInteger(GeneralManager.instance.GetBigNumberFloorString(addToCost));
 
@@ -274,10 +274,10 @@ public class Ability_SpaceRidge : MonoBehaviour
         isPointerDown = true;
     }
 
-    private void ToggleUIElements(bool flag)
+    private void ToggleUIElements(bool show)
     {
-        spaceRidgeActiveHeaderText.SetActive(flag);
-        spaceRidgeTimerGO.SetActive(flag);
+        spaceRidgeActiveHeaderText.SetActive(show);
+        spaceRidgeTimerGO.SetActive(show);
     }
 
     public void ActivateAbility()
@@ -423,9 +423,9 @@ public class Ability_SpaceRidge : MonoBehaviour
         {
             case AbilityManager.ABILITY_STATE.ENABLED:
                 elapsedTime += Time.deltaTime;
-                float f = elapsedTime / duration;
-                fillBar.fillAmount = 1 - f;
-                spaceRidgeTimerFillbar.fillAmount = f;
+                float percent = elapsedTime / duration;
+                fillBar.fillAmount = 1 - percent;
+                spaceRidgeTimerFillbar.fillAmount = percent;
                 spaceRidgeTimerText.text = System.Math.Floor(elapsedTime).ToString();
                 if (elapsedTime > duration)
                 {
