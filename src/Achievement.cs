@@ -35,7 +35,7 @@ public class Achievement : MonoBehaviour
     StringBuilder sb = new StringBuilder();
     int currentLevel = -1;
     int notificationCounter = -1;
-    string notStr = string.Empty;
+    string notificationKey = string.Empty;
     
     void OnEnable()
     {
@@ -545,20 +545,20 @@ public class Achievement : MonoBehaviour
     {
         if (notificationCounter < 0)
         {
-            notStr = "NOTIFICATION" + achId;
-            notificationCounter = PlayerPrefs.GetInt(notStr, 0);
+            notificationKey = "NOTIFICATION" + achId;
+            notificationCounter = PlayerPrefs.GetInt(notificationKey, 0);
         }
         return notificationCounter;
     }
 
     public void SetNotificationCounter(int counter)
     {
-        if (notStr.Length == 0)
+        if (notificationKey.Length == 0)
         {
-            notStr = "NOTIFICATION" + achId;
+            notificationKey = "NOTIFICATION" + achId;
         }
         notificationCounter = counter;
-        PlayerPrefs.SetInt(notStr, notificationCounter);
+        PlayerPrefs.SetInt(notificationKey, notificationCounter);
     }
 
     public void CheckForUnlock()

@@ -14,7 +14,7 @@ using UnityEngine.UI;
 public class AnimationCoin : MonoBehaviour
 {
 
-    RectTransform rectTransform1;
+    RectTransform rectTransform;
     /// <summary>
     /// p0 is the start, p2 the end, and p1 is a random mid point that pulls the curve sideways and
     /// upward.
@@ -32,13 +32,13 @@ public class AnimationCoin : MonoBehaviour
     void Awake()
     {
 
-        rectTransform1 = GetComponent<Image>().rectTransform;
+        rectTransform = GetComponent<Image>().rectTransform;
     }
 
     public void SetInitianPosAndStartAnimation(Vector3 startPos, Vector3 endPos)
     {
 
-        rectTransform1.position = startPos;
+        rectTransform.position = startPos;
 
         // origin point
         p0 = startPos;
@@ -100,7 +100,7 @@ public class AnimationCoin : MonoBehaviour
             float y = (1 - t) * (p0.y * (1 - t) + p1.y * t) + t * ((1 - t) * p1.y + p2.y * t);
 
 
-            rectTransform1.position = new Vector3(x, y, rectTransform1.position.z);
+            rectTransform.position = new Vector3(x, y, rectTransform.position.z);
 
             // end animation
             if (t >= 1)

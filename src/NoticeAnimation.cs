@@ -16,7 +16,7 @@ public class NoticeAnimation : MonoBehaviour
     public bool enablePunchRotation = true;
     public bool enablePunchScale = true;
 
-    List<int> listOfInts = new List<int>();
+    List<int> enabledEffects = new List<int>();
 
     Vector3 originalPos;
     private Image img;
@@ -27,17 +27,17 @@ public class NoticeAnimation : MonoBehaviour
     {
         if (enableShakePosition)
         {
-            listOfInts.Add(0);
+            enabledEffects.Add(0);
         }
 
         if (enablePunchRotation)
         {
-            listOfInts.Add(1);
+            enabledEffects.Add(1);
         }
 
         if (enablePunchScale)
         {
-            listOfInts.Add(2);
+            enabledEffects.Add(2);
         }
 
         originalPos = gameObject.transform.localPosition;
@@ -60,7 +60,7 @@ public class NoticeAnimation : MonoBehaviour
         yield return new WaitForSeconds(initialDelayInSeconds);
         while (gameObject.activeSelf)
         {
-            var rand = listOfInts[Random.Range(0, listOfInts.Count)];
+            var rand = enabledEffects[Random.Range(0, enabledEffects.Count)];
 
             
                 if (rand == 0)

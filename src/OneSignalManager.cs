@@ -50,9 +50,9 @@ public class OneSignalManager : MonoBehaviour {
 	/// <summary>
 	/// Passes both arguments through unchanged; Player uses it to tag the current level.
 	/// </summary>
-	public static void SendTag(string tag,string key)
+	public static void SendTag(string tagName,string tagValue)
 	{
-		OneSignal.SendTag (tag, key);
+		OneSignal.SendTag (tagName, tagValue);
 	}
 	
 		

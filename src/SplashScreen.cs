@@ -8,7 +8,7 @@ using System.Xml;
 public class SplashScreen : MonoBehaviour
 {
 	float LOADING_TIME = 3f;
-	bool flag = true;
+	bool isWaitingToStart = true;
 	public GameObject main;
 	public static SplashScreen instance = null;
 	public Image loadingBar;
@@ -18,7 +18,7 @@ public class SplashScreen : MonoBehaviour
 	private AsyncOperation asyn;
 
 	float elapsedTime;
-	float elapsedTime1;
+	float fpsElapsedTime;
 	int frameCounter;
 
 	public GameObject versionUpgradeForcedPanel;
@@ -111,12 +111,12 @@ public class SplashScreen : MonoBehaviour
 	void Update()
 	{
 		elapsedTime += Time.deltaTime;
-		elapsedTime1 += Time.deltaTime;
+		fpsElapsedTime += Time.deltaTime;
 
-		if (elapsedTime1 >= 1.0f)
+		if (fpsElapsedTime >= 1.0f)
 		{
 			FPSText.text = frameCounter.ToString();
-			elapsedTime1 = 0f;
+			fpsElapsedTime = 0f;
 			frameCounter = 0;
 		}
 		frameCounter++;
@@ -124,7 +124,7 @@ public class SplashScreen : MonoBehaviour
 		float progress = elapsedTime / LOADING_TIME;
 		loadingBar.fillAmount = progress;
 
-		if (flag && GeneralManager.instance.xmlLoadCounter >= 11 && elapsedTime >= LOADING_TIME && GPGSManager.instance.goAheadByGPGS)
+		if (isWaitingToStart && GeneralManager.instance.xmlLoadCounter >= 11 && elapsedTime >= LOADING_TIME && GPGSManager.instance.goAheadByGPGS)
 		{
 
 			if (!checkForUpdateIsCalled)
@@ -134,7 +134,7 @@ public class SplashScreen : MonoBehaviour
 			{
 				checkForUpdateIsDone = false;
 				StartCoroutine(GotoNewScene());
-				flag = false;
+				isWaitingToStart = false;
 			}
 
 		}
