@@ -20,7 +20,7 @@ public class Ability_EMPBolt : MonoBehaviour {
     public static Ability_EMPBolt instance = null;
     public GameObject empBoltCurrentCostGO;
     public Text empBoltCurrentCost;
-    GameObject tempGo;
+    GameObject aimGo;
     public Text reducingCostText;
     public Image abililyButtonWithLight;
     public Image abililyButtonWithoutLight;
@@ -66,7 +66,7 @@ public class Ability_EMPBolt : MonoBehaviour {
 
     void Awake() {
         instance = this;
-        tempGo = new GameObject();
+        aimGo = new GameObject();
         reducingCostText.gameObject.SetActive(false);
     }
 
@@ -145,8 +145,8 @@ public class Ability_EMPBolt : MonoBehaviour {
     public void ActivateAbility() {
         if (state == AbilityManager.ABILITY_STATE.READY_TO_USE) {
             if (GetCurrentCost() <= GeneralManager.instance.GetTotalIronBigInteger()) {
-                tempGo.transform.LookAt(RobotsManager.instance.activeRobot.hitTargetGO.transform);
-                Quaternion rot = tempGo.transform.rotation;
+                aimGo.transform.LookAt(RobotsManager.instance.activeRobot.hitTargetGO.transform);
+                Quaternion rot = aimGo.transform.rotation;
                 fillBar.gameObject.SetActive(true);
                 fillBar.rectTransform.localScale = new Vector3(1, 1, 1);
                 state = AbilityManager.ABILITY_STATE.ENABLED;

@@ -24,7 +24,7 @@ public class Soldier : MonoBehaviour {
 	private GameObject soldierModel;
 	private bool isSoldierModelAttached;
 
-	private GameObject tempGo;
+	private GameObject aimGo;
 	private Transform effect;
 
 	public Transform muzzlePos;
@@ -595,9 +595,9 @@ public class Soldier : MonoBehaviour {
 			return;
 		if (Ability_EMPBolt.instance.IsEMPBoltActivated () || !RobotsManager.instance.activeRobot.GetIsRobotAttached () || RobotsManager.instance.activeRobot.IsDyingOrAppearing () )
 			return;
-		tempGo.transform.position = soldierModel.transform.position+Vector3.up*0.5f;
-		tempGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
-		Quaternion rot = tempGo.transform.rotation;
+		aimGo.transform.position = soldierModel.transform.position+Vector3.up*0.5f;
+		aimGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
+		Quaternion rot = aimGo.transform.rotation;
 		switch(GetId())
 		{
 		case SoldiersManager.SOLDIER_ID.MALE_FLAME_THROWER:
@@ -747,8 +747,8 @@ public class Soldier : MonoBehaviour {
 		//If robot and soldier are still in place continue the for loop
 		while (i < shots && isSoldierModelAttached && !isThisSoldierDead && RobotsManager.instance.activeRobot.GetIsRobotAttached() && !RobotsManager.instance.activeRobot.IsDyingOrAppearing() ) 
 		{
-			tempGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
-			Quaternion rot = tempGo.transform.rotation;
+			aimGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
+			Quaternion rot = aimGo.transform.rotation;
 			Vector3 angles = rot.eulerAngles;
 			Quaternion shotRot = Quaternion.Euler (angles.x + Random.Range (0,6), angles.y + Random.Range (0,9), angles.z);
 			F3DFXController.instance.RailGunSMG (pos, shotRot, soldierModel.transform,GetId());
@@ -802,8 +802,8 @@ public class Soldier : MonoBehaviour {
 		//If robot and soldier are still in place continue the for loop
 		while (i < shots && isSoldierModelAttached && !isThisSoldierDead && RobotsManager.instance.activeRobot.GetIsRobotAttached() && !RobotsManager.instance.activeRobot.IsDyingOrAppearing() ) 
 		{
-			tempGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
-			Quaternion rot = tempGo.transform.rotation;
+			aimGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
+			Quaternion rot = aimGo.transform.rotation;
 			Vector3 angles = rot.eulerAngles;
 			Quaternion shotRot = Quaternion.Euler (angles.x + Random.Range (0,5), angles.y + Random.Range (0,5), angles.z);
 			if (i%2==0) {
@@ -860,8 +860,8 @@ public class Soldier : MonoBehaviour {
 		//If robot and soldier are still in place continue the for loop
 		while (i < shots && isSoldierModelAttached && !isThisSoldierDead && RobotsManager.instance.activeRobot.GetIsRobotAttached() && !RobotsManager.instance.activeRobot.IsDyingOrAppearing() ) 
 		{
-			tempGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
-			Quaternion rot = tempGo.transform.rotation;
+			aimGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
+			Quaternion rot = aimGo.transform.rotation;
 			Vector3 angles = rot.eulerAngles;
 			Quaternion shotRot = Quaternion.Euler (angles.x + Random.Range (0,5), angles.y + Random.Range (0,5), angles.z);
 			F3DFXController.instance.PlasmaGun (pos, shotRot, soldierModel.transform);
@@ -915,8 +915,8 @@ public class Soldier : MonoBehaviour {
 		//If robot and soldier are still in place continue the for loop
 		while (i < shots && isSoldierModelAttached && !isThisSoldierDead && RobotsManager.instance.activeRobot.GetIsRobotAttached() && !RobotsManager.instance.activeRobot.IsDyingOrAppearing() ) 
 		{
-			tempGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
-			Vector3 angles = tempGo.transform.rotation.eulerAngles;
+			aimGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
+			Vector3 angles = aimGo.transform.rotation.eulerAngles;
 			Quaternion shotRot = Quaternion.Euler(angles.x+Random.Range (0,5),angles.y+Random.Range (0,5),angles.z);
             F3DFXController.instance.PlasmaMiniGun(pos,shotRot,soldierModel.transform);
 			yield return new WaitForSeconds (timePerBullet);
@@ -969,8 +969,8 @@ public class Soldier : MonoBehaviour {
 		//If robot and soldier are still in place continue the for loop
 		while (i < shots && isSoldierModelAttached && !isThisSoldierDead && RobotsManager.instance.activeRobot.GetIsRobotAttached() && !RobotsManager.instance.activeRobot.IsDyingOrAppearing() ) 
 		{
-			tempGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
-			Quaternion rot = tempGo.transform.rotation;
+			aimGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
+			Quaternion rot = aimGo.transform.rotation;
 			Vector3 angles = rot.eulerAngles;
 			Quaternion shotRot = Quaternion.Euler (angles.x + Random.Range (0,5), angles.y + Random.Range (0,5), angles.z);
 			F3DFXController.instance.GranadeLauncher (pos, shotRot, prnt);
@@ -1026,8 +1026,8 @@ public class Soldier : MonoBehaviour {
 		//If robot and soldier are still in place continue the for loop
 		while (i < shots && isSoldierModelAttached && !isThisSoldierDead && RobotsManager.instance.activeRobot.GetIsRobotAttached() && !RobotsManager.instance.activeRobot.IsDyingOrAppearing() ) 
 		{
-			tempGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
-			Quaternion rot = tempGo.transform.rotation;
+			aimGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
+			Quaternion rot = aimGo.transform.rotation;
 			Vector3 angles = rot.eulerAngles;
 			Quaternion shotRot = Quaternion.Euler (angles.x + Random.Range (0,5), angles.y + Random.Range (0,5), angles.z);
 			F3DFXController.instance.VulcanForAssaultRifle (pos, shotRot, prnt);
@@ -1081,8 +1081,8 @@ public class Soldier : MonoBehaviour {
 		//If robot and soldier are still in place continue the for loop
 		while ( i < shots && isSoldierModelAttached && !isThisSoldierDead && RobotsManager.instance.activeRobot.GetIsRobotAttached() && !RobotsManager.instance.activeRobot.IsDyingOrAppearing() ) 
 		{
-			tempGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
-			Quaternion rot = tempGo.transform.rotation;
+			aimGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
+			Quaternion rot = aimGo.transform.rotation;
 			Vector3 angles = rot.eulerAngles;
 			Quaternion shotRot = Quaternion.Euler (angles.x + Random.Range (0,5), angles.y + Random.Range (0,5), angles.z);
 			F3DFXController.instance.VulcanForMiniGun (pos, shotRot, prnt);
@@ -1136,8 +1136,8 @@ public class Soldier : MonoBehaviour {
 		//If robot and soldier are still in place continue the for loop
 		while (  i < shots && isSoldierModelAttached && !isThisSoldierDead && RobotsManager.instance.activeRobot.GetIsRobotAttached() && !RobotsManager.instance.activeRobot.IsDyingOrAppearing() ) 
 		{
-			tempGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
-			Quaternion rot = tempGo.transform.rotation;
+			aimGo.transform.LookAt (RobotsManager.instance.activeRobot.hitTargetGO.transform);
+			Quaternion rot = aimGo.transform.rotation;
 			Vector3 angles = rot.eulerAngles;
 			Quaternion shotRot = Quaternion.Euler (angles.x + Random.Range (0,5), angles.y + Random.Range (0,5), angles.z);
 			F3DFXController.instance.VulcanForMachineGun (pos, shotRot, prnt);
@@ -1182,7 +1182,7 @@ public class Soldier : MonoBehaviour {
 		SOLDIER_HEALTH_STR = "HEALTH_" + GetId ();
 		elapsedTime = 0;
 		animation = null;
-		tempGo = new GameObject ();
+		aimGo = new GameObject ();
 		SOLDIER_COST = "SoldierCost" + GetId ();
 		CURRENT_LEVEL_COST_PLUS_ID = "CURRENT_LEVEL_COST" + GetId ();
 		SOLDIER_DAMAGE_PLUS_ID = "SOLDIER_DAMAGE" + GetId ();
