@@ -45,8 +45,8 @@ namespace UnityEngine
 			foreach (var b in snapshot) Tick(b, For(b).Update);
 			foreach (var go in objects.ToArray())
 				if (go.activeInHierarchy)
-					foreach (var rb in go.components.ToArray())
-						if (rb is Rigidbody body) body.Step(deltaTime);
+					foreach (var component in go.components.ToArray())
+						if (component is Rigidbody body) body.Step(deltaTime);
 			foreach (var c in coroutines.ToArray())
 				if (c.startFrame != frameCount) Step(c);
 			coroutines.RemoveAll(c => c.done);
