@@ -1727,7 +1727,7 @@ public class RobotsManager : MonoBehaviour
             currentHealthBigNumber = new BigNumber(currentHealth.ToString());
             if (currentHealthBigNumber > 0)
             {
-                coef = Convert.ToDecimal((currentHealthBigNumber * originalHealth.Pow(-1)).ToFullString());
+                coef = Convert.ToDecimal((currentHealthBigNumber * originalHealth.Pow(-1)).ToFullString(), CultureInfo.InvariantCulture);
             }
             else
             {

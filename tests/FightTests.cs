@@ -121,6 +121,25 @@ namespace Tests
 		}
 
 		[Fact]
+		public void OnADeviceThatWritesDecimalsWithACommaTheHealthBarShowsTheHealthLeft()
+		{
+			var play = Saved.Start(("CURRENT_LEVEL_MINION_HP", "1000"), ("TAP_DAMAGE", "250"));
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				play.Do("tap", "wait 2");
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+			}
+			float left = float.Parse(Saved.RobotHealth().ToString()) / 1000;
+			Assert.True(left > 0 && left < 1);
+			Assert.Equal(left, RobotsManager.instance.healthSlider.rollover.fillAmount, 3);
+			play.NoErrors();
+		}
+
+		[Fact]
 		public void ARobotsLastHitKillsASoldier()
 		{
 			UnityEngine.Random.InitState(3);
